@@ -6,7 +6,7 @@ public class BlurListenerScript : MonoBehaviour {
 
 	public void CloseDialogs () {
 
-		if (GameController.currentGameState == GameController.GameState.Bet) {
+		if (GameController.currentGameState == GameController.GameState.Idle) {
 
 			game.SendMessage ("CloseChipsList");
 			game.SendMessage ("CloseDialogChipsList");

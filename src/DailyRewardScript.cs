@@ -73,7 +73,7 @@ public class DailyRewardScript : MonoBehaviour {
 	}
 
 	void Update () {
-		if (dailyRewardEnabled && dailyRewardShowed == false && PlayerController.Data.tutorial == false && canvasLayout.activeInHierarchy && dialogNewChips.activeInHierarchy == false && canvasOptions.activeInHierarchy == false && luckyWheel.activeInHierarchy == false && GameController.currentGameState == GameController.STATE_IDLE) {
+		if (dailyRewardEnabled && dailyRewardShowed == false && PlayerController.Data.tutorial == false && canvasLayout.activeInHierarchy && dialogNewChips.activeInHierarchy == false && canvasOptions.activeInHierarchy == false && luckyWheel.activeInHierarchy == false && GameController.currentGameState == GameController.GameState.Idle) {
 			delayCounter -= Time.deltaTime * 1000;
 			if (delayCounter <= 0) {
 				dailyRewardShowed = true;

@@ -141,7 +141,7 @@ public class IntroScript:MonoBehaviour
       yield return new WaitForSeconds(ALPHA_STEP_DELAY);
     }
 
-		SceneManager.LoadScene("SceneMain");
+		SceneManager.LoadScene("SceneMenu");
 
 		yield return null;
 	}

@@ -1303,7 +1303,7 @@ public class LayoutScript : MonoBehaviour {
 
 	// Used in ChipsAndFundsScript
 	public void SetTempChip() {
-		if (GameController.currentGameState == GameController.GameState.IDLE) {
+		if (GameController.currentGameState == GameController.GameState.Idle) {
 			if (Input.touchCount > 0) {
 				print("Input.touchCount > 0");
 				Camera camera = mainCamera.GetComponent<Camera>();
@@ -1317,7 +1317,7 @@ public class LayoutScript : MonoBehaviour {
 
 	// Used in ChipsAndFundsScript
 	public void HideTempChip() {
-		if (GameController.currentGameState == GameController.GameState.IDLE) {
+		if (GameController.currentGameState == GameController.GameState.Idle) {
 			tempChip.SetActive (false);
 			if (GameController.hideLayoutWhenNoChips) {
 				if (PlayerController.Data.balance > 0) {

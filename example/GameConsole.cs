@@ -1,0 +1,96 @@
+/*
+ * Does the engine's part for a player at a console: loads the first scene, runs the frames and
+ * turns typed commands into taps, keys, slider moves and waits.
+ */
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class GameConsole
+{
+    private static bool listening;
+
+    /// <summary>True once the game has called Application.Quit or the player typed quit.</summary>
+    public static bool Quit { get; private set; }
+
+    public static void Start(string saveFolder)
+    {
+        if (saveFolder != null) Application.persistentDataPath = saveFolder;
+        Quit = false;
+        if (!listening)
+        {
+            Application.quitting += () => Quit = true;
+            listening = true;
+        }
+        Scenes.Register();
+        Engine.LoadScene("SceneIntro");
+    }
+
+    public static void Run(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        string argument = words.Length > 1 ? words[1] : string.Empty;
+        switch (words[0])
+        {
+            case "tap": Tap(argument); break;
+            case "touch": Engine.Frame(() => Input.Touch(new Vector2(Screen.width / 2f, Screen.height / 2f))); break;
+            case "key" when argument == "escape": Engine.Frame(() => Input.PressKey(KeyCode.Escape)); break;
+            case "slide" when words.Length > 2: Slide(argument, float.Parse(words[2], CultureInfo.InvariantCulture)); break;
+            case "wait": Wait(float.Parse(argument, CultureInfo.InvariantCulture)); break;
+            case "show": Show(); break;
+            case "quit": Quit = true; break;
+            default: Console.WriteLine("Commands: tap NAME, touch, key escape, slide NAME VALUE, wait SECONDS, show, quit"); break;
+        }
+    }
+
+    /// <summary>Clicks the button as its onClick would, in a frame that also counts as a touch on the screen.</summary>
+    public static void Tap(string name)
+    {
+        if (!SceneBuilder.Buttons.TryGetValue(name, out var button) || !Reachable(button.target))
+        {
+            Console.WriteLine("Nothing called '" + name + "' can be tapped now.");
+            return;
+        }
+        Engine.Frame(() =>
+        {
+            Input.Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            button.click();
+        });
+    }
+
+    private static void Slide(string name, float value)
+    {
+        if (!SceneBuilder.Sliders.TryGetValue(name, out var slider) || !slider.slider.gameObject.activeInHierarchy)
+        {
+            Console.WriteLine("No slider called '" + name + "' is shown now.");
+            return;
+        }
+        Engine.Frame(() =>
+        {
+            slider.slider.value = value;
+            slider.changed();
+        });
+    }
+
+    public static void Wait(float seconds)
+    {
+        double end = Time.timeAsDouble + seconds;
+        while (Time.timeAsDouble < end - 1e-6 && !Quit) Engine.Frame();
+    }
+
+    private static bool Reachable(GameObject go) =>
+        go.activeInHierarchy && (!go.TryGetComponent<Button>(out var button) || button.interactable);
+
+    private static void Show()
+    {
+        foreach (var go in Engine.Objects)
+            if (go.activeInHierarchy && go.TryGetComponent<Text>(out var text) && !string.IsNullOrEmpty(text.text))
+                Console.WriteLine(go.name + ": " + text.text.Replace("\n", "\n    "));
+        Console.WriteLine("tap: " + string.Join(" ", SceneBuilder.Buttons.Where(b => Reachable(b.Value.target)).Select(b => b.Key)));
+        var sliders = SceneBuilder.Sliders.Where(s => s.Value.slider.gameObject.activeInHierarchy).Select(s => s.Key + " " + s.Value.slider.value.ToString("0.00", CultureInfo.InvariantCulture)).ToArray();
+        if (sliders.Length > 0) Console.WriteLine("slide: " + string.Join(", ", sliders));
+    }
+}

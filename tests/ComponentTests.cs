@@ -1,0 +1,99 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The components made for other objects, run through their public calls on the stand-in engine.</summary>
+public class ComponentTests
+{
+    private static T Place<T>(Action<T> setup = null) where T : MonoBehaviour
+    {
+        T script = null;
+        Engine.RegisterScene("Components", () =>
+        {
+            script = new GameObject(typeof(T).Name).AddComponent<T>();
+            setup?.Invoke(script);
+        });
+        Engine.LoadScene("Components");
+        Engine.Frame();
+        return script;
+    }
+
+    private static void Frames(float seconds, Action input = null)
+    {
+        double end = Time.timeAsDouble + seconds;
+        while (Time.timeAsDouble < end - 1e-6) Engine.Frame(input);
+    }
+
+    private static readonly Sprite On = new Sprite { name = "on" }, Off = new Sprite { name = "off" };
+
+    [Fact]
+    public void ItemBlinksEveryIntervalUntilStoppedOff()
+    {
+        var item = Place<AnimationItemScript>(s => { s.onDefault = On; s.offDefault = Off; s.interval = 0.5f; });
+        var image = item.GetComponent<Image>();
+
+        item.startAnimation();
+        Assert.Same(On, image.sprite);
+        Frames(0.5f);
+        Assert.Same(Off, image.sprite);
+        Frames(0.5f);
+        Assert.Same(On, image.sprite);
+        item.stopAnimation();
+        Frames(1f);
+        Assert.Same(Off, image.sprite);
+    }
+
+    [Fact]
+    public void ButtonBlinksTheGivenCountAndStaysOn()
+    {
+        var button = Place<AnimationButtonScript>(s => { s.onDefault = On; s.offDefault = Off; s.interval = 0.5f; s.onPressed = On; });
+        var image = button.GetComponent<Image>();
+
+        button.startAnimation(2);
+        Assert.Same(On, image.sprite);
+        Frames(0.5f);
+        Assert.Same(Off, image.sprite);
+        Frames(0.5f);
+        Assert.Same(On, image.sprite);
+        Frames(2f);
+        Assert.Same(On, image.sprite);
+        Assert.Same(On, button.GetComponent<Button>().spriteState.pressedSprite);
+    }
+
+    [Fact]
+    public void ButtonFadesItsOverlayInAndOut()
+    {
+        var button = Place<AnimationButtonScript>(s =>
+        {
+            s.fadeTest = true;
+            s.overlayImage = new GameObject("overlay").AddComponent<Image>();
+            s.overlayImagePressed = new GameObject("overlayPressed").AddComponent<Image>();
+        });
+        button.overlayImage.color = new Color(1f, 1f, 1f, 0f);
+
+        button.setNewOnState();
+        Frames(0.5f);
+        Assert.InRange(button.overlayImage.color.a, 0.85f, 0.95f);
+        button.setNewOffState();
+        Frames(0.5f);
+        Assert.InRange(button.overlayImage.color.a, -0.05f, 0.05f);
+    }
+
+    [Fact]
+    public void BlurGrowsWithUpShrinksWithDownAndStaysWithinZeroAndTwenty()
+    {
+        var blur = Place<BlurControl>();
+        var material = blur.GetComponent<Renderer>().material;
+
+        Frames(1f, () => Input.HoldButton("Up"));
+        Assert.Equal(1f, material.GetFloat("_blurSizeXY"), 2);
+        Frames(0.5f, () => Input.HoldButton("Down"));
+        Assert.Equal(0.5f, material.GetFloat("_blurSizeXY"), 2);
+        Frames(1f, () => Input.HoldButton("Down"));
+        Assert.Equal(0f, material.GetFloat("_blurSizeXY"));
+        Frames(21f, () => Input.HoldButton("Up"));
+        Assert.Equal(20f, material.GetFloat("_blurSizeXY"));
+    }
+}
