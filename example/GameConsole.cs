@@ -89,7 +89,10 @@ public static class GameConsole
         foreach (var go in Engine.Objects)
             if (go.activeInHierarchy && go.TryGetComponent<Text>(out var text) && !string.IsNullOrEmpty(text.text))
                 Console.WriteLine(go.name + ": " + text.text.Replace("\n", "\n    "));
-        Console.WriteLine("tap: " + string.Join(" ", SceneBuilder.Buttons.Where(b => Reachable(b.Value.target)).Select(b => b.Key)));
+        var taps = SceneBuilder.Buttons.Where(b => Reachable(b.Value.target)).Select(b => b.Key).ToArray();
+        Console.WriteLine("tap: " + string.Join(" ", taps.Where(t => !SceneBuilder.Table.Contains(t))));
+        int table = taps.Count(SceneBuilder.Table.Contains);
+        if (table > 0) Console.WriteLine("tap on the table: " + table + " bet positions (0 to 36, split-A-B, street-A-B-C, corner-A-B-C-D, line-A-B-C-D-E-F, trio-0-1-2, trio-0-2-3, first-four, 1to18, 19to36, even, odd, red, black, 1st12, 2nd12, 3rd12, 2to1-1, 2to1-2, 2to1-3)");
         var sliders = SceneBuilder.Sliders.Where(s => s.Value.slider.gameObject.activeInHierarchy).Select(s => s.Key + " " + s.Value.slider.value.ToString("0.00", CultureInfo.InvariantCulture)).ToArray();
         if (sliders.Length > 0) Console.WriteLine("slide: " + string.Join(", ", sliders));
     }

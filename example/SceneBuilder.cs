@@ -14,6 +14,8 @@ public class SceneBuilder
 {
     /// <summary>What a tap on each name clicks in the loaded scene.</summary>
     public static readonly Dictionary<string, (GameObject target, Action click)> Buttons = new Dictionary<string, (GameObject, Action)>();
+    /// <summary>The names of the bet positions on the table.</summary>
+    public static readonly HashSet<string> Table = new HashSet<string>();
     /// <summary>Each slider of the loaded scene and the handler its onValueChanged calls.</summary>
     public static readonly Dictionary<string, (Slider slider, Action changed)> Sliders = new Dictionary<string, (Slider, Action)>();
 
@@ -23,6 +25,7 @@ public class SceneBuilder
     public SceneBuilder()
     {
         Buttons.Clear();
+        Table.Clear();
         Sliders.Clear();
         var camera = Share("mainCamera", Make("Main Camera"));
         camera.tag = "MainCamera";

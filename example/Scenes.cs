@@ -366,6 +366,7 @@ public static class Scenes
     private static void Position(SceneBuilder b, GameObject game, string tapName, int field, int number, GameObject parent, Action<LayoutPositionScript> setup, bool makeChild = true)
     {
         var go = makeChild ? b.Make(tapName, parent) : parent;
+        if (makeChild) SceneBuilder.Table.Add(tapName);
         if (number > 0) go.transform.localPosition = new Vector3((number - 1) / 3 * 60f, (number - 1) % 3 * 60f, 0f);
         b.Button<LayoutPositionScript>(tapName, go, s => s.PlaceChipOnPosition(), s =>
         {

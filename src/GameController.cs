@@ -820,6 +820,8 @@ public class GameController : MonoBehaviour {
         switch (control) {
             case Control.Play:
                 activeBtnPlay = true;
+                Button btnPlayButton = btnPlay.GetComponent<Button>();
+                btnPlayButton.interactable = true;
                 break;
             case Control.Chips:
                 activeBtnChips = true;

@@ -39,7 +39,7 @@ public sealed class Play : IDisposable
         return this;
     }
 
-    /// <summary>From the intro to the menu, then into the game with the saved data set as given (no tutorial, today's reward claimed).</summary>
+    /// <summary>From the intro to the menu, then into the game (resuming a saved one) with the saved data set as given (no tutorial, today's reward claimed).</summary>
     public Play ToGame(Action<PlayerController.PlayerData> setup = null)
     {
         Start().Do("wait 8");
@@ -48,7 +48,9 @@ public sealed class Play : IDisposable
         PlayerController.Data.dailyRewardClaimed = true;
         setup?.Invoke(PlayerController.Data);
         PlayerController.Save();
-        return Do("tap play", "wait 1");
+        Do("tap play", "wait 0.5");
+        if (CanTap("yes")) Do("tap yes", "wait 0.5");
+        return Do("wait 0.5");
     }
 
     public Play Do(params string[] commands)
@@ -56,6 +58,19 @@ public sealed class Play : IDisposable
         foreach (string command in commands) GameConsole.Run(command);
         return this;
     }
+
+    /// <summary>Waits a tenth of a second at a time until the condition holds, at most the given seconds.</summary>
+    public bool WaitUntil(Func<bool> condition, float seconds)
+    {
+        for (float waited = 0f; waited < seconds; waited += 0.1f)
+        {
+            if (condition()) return true;
+            Do("wait 0.1");
+        }
+        return condition();
+    }
+
+    public GameObject Object(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
 
     /// <summary>The text of the active object of that name, or null when none shows.</summary>
     public string Text(string name) =>
