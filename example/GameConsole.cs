@@ -18,6 +18,7 @@ public static class GameConsole
     public static void Start(string saveFolder)
     {
         if (saveFolder != null) Application.persistentDataPath = saveFolder;
+        NetworkTools.PING_ADDRESS = "127.0.0.1";
         Quit = false;
         if (!listening)
         {

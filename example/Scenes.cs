@@ -197,6 +197,11 @@ public static class Scenes
         b.Share("resultLastSpinValue", b.Text("lastSpinResult", statisticsDialog, string.Empty));
         b.Share("resultSessionValue", b.Text("sessionResult", statisticsDialog, string.Empty));
 
+        // Where the camera looks at each table and at the wheel
+        b.Shared("objCenterClassicLayout", null);
+        b.Shared("objCenterFrenchLayout", null).transform.position = new Vector3(0f, 10f, 0f);
+        b.Shared("objCenterRoulette", null).transform.position = new Vector3(18f, 0f, 0f);
+
         // Roulette
         var canvasRoulette = b.Shared("canvasRoulette", null);
         b.Shared("roulette", canvasRoulette);
@@ -263,7 +268,7 @@ public static class Scenes
         Game(b, game, "quitNo", b.Make("btnNo", quitContent), s => s.PressedNo());
 
         // Pause menu, inactive until the game pauses
-        var pauseCanvas = b.Make("pauseMenuCanvas", null, false);
+        var pauseCanvas = gameController.pauseMenuCanvas = b.Make("pauseMenuCanvas", null, false);
         pause.pauseMenu = b.Make("pauseMenu", pauseCanvas);
         pause.instructions = b.Make("instructions", pauseCanvas);
         pause.quitToMenuQuestion = b.Make("quitToMenuQuestion", pauseCanvas);

@@ -146,6 +146,8 @@ public class GameController : MonoBehaviour {
 
     public GameObject tutorial, luckyWheel, luckyWheelContent, dailyReward;
 
+    public GameObject pauseMenuCanvas;
+
     public GameObject iconChipTotal, iconChipBet;
     float ICON_CHIP_DEFAULT_SIZE = 0.4f;
     float ICON_CHIP_SCALE_SIZE = 0.44f;
@@ -1360,6 +1362,69 @@ public class GameController : MonoBehaviour {
                 PlaySoundRebet();
             }
         }
+    }
+
+    public void PressedBtnDouble() {
+        if (PlayerController.Data.tutorial && PlayerController.Data.tutorialStep == 0) {
+            return;
+        }
+        if (activatePlayCounter > 0f) {
+            return;
+        }
+        if (currentGameState != GameState.Idle) {
+            return;
+        }
+
+        if (openedChipsTable || openedStatisticsDialog) {
+            return;
+        }
+
+        if (!IsRouletteSpins()) {
+
+            if (PlayerController.Data.betsInLayout && newBalanceValue - newBetValue >= newBetValue) {
+                PlaySoundClick();
+                SendMessage("Double");
+                PlaySoundChip();
+            }
+        }
+    }
+
+    public void PressedBtnChangeLayout() {
+        if (PlayerController.Data.tutorial && PlayerController.Data.tutorialStep == 0) {
+            return;
+        }
+        if (activatePlayCounter > 0f) {
+            return;
+        }
+        if (currentGameState != GameState.Idle) {
+            return;
+        }
+
+        if (openedChipsTable || openedStatisticsDialog) {
+            return;
+        }
+
+        if (!IsRouletteSpins()) {
+            PlaySoundClick();
+            if (currentCanvasPosition == CanvasPosition.ClassicLayout) {
+                ChangeCanvasPosition(CanvasPosition.FrenchLayout);
+            }
+            else {
+                ChangeCanvasPosition(CanvasPosition.ClassicLayout);
+            }
+            UpdateSelectedChip();
+        }
+    }
+
+    public void PressedBtnPause() {
+        paused = true;
+        pauseMenuCanvas.SetActive(true);
+        SendMessage("ResumePauseMenuController");
+    }
+
+    public void ResumeGameController() {
+        paused = false;
+        pauseMenuCanvas.SetActive(false);
     }
 
     public void PressedBtnClear() {

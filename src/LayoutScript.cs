@@ -1135,6 +1135,27 @@ public class LayoutScript : MonoBehaviour {
 	}
 
 
+	// Uses after DOUBLE button - clones every chip on its position
+	public void Double() {
+		int totalValue = 0;
+		int count = currentChipsCount;
+		GameObject go = new GameObject ();
+		for (int i = 0; i < count; i++) {
+			script = createdChip [i].GetComponent<ChipItemScript> ();
+			int chipValueId = script.GetChipValueId ();
+			int clonedCount = currentChipsCount;
+			go.transform.localPosition = script.GetReferencePosition ();
+			go.transform.localScale = script.GetScale ();
+			go.transform.localRotation = script.GetRotation ();
+			CreateClonedBet (go.transform, script.GetPositionId (), chipValueId);
+			if (currentChipsCount > clonedCount)
+				totalValue += Chips.CHIP_VALUE [chipValueId];
+		}
+		Destroy (go);
+		SendMessage ("UpdateBet", totalValue);
+		AddStep (Bets.StepType.Double);
+	}
+
 	// Uses after REBET button
 	public void Rebet() {
 		// Not saved bets

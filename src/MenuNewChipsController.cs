@@ -102,6 +102,18 @@ public class MenuNewChipsController : MonoBehaviour  {
     }
 
     /**
+    * REWARDED VIDEO - the waiting new chips come at once
+    **/
+    public void RewardedVideo()
+    {
+        if (Ads.ADS_ENABLED && this.active)
+        {
+            PlayerController.Data.newChipsTime = System.DateTime.Now.Ticks;
+            PlayerController.Save();
+        }
+    }
+
+    /**
     * SET TIME
     **/
     private void SetTime()

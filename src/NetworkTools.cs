@@ -6,6 +6,9 @@ using UnityEngine;
 public class NetworkTools : MonoBehaviour
 {
     public static NetworkTools i = null;
+
+    // Address that the internet check pings
+    public static string PING_ADDRESS = "203.0.113.10";
     
     public bool INTERNET;
     public Action onInternetEnabled;
@@ -31,7 +34,7 @@ public class NetworkTools : MonoBehaviour
                 yield return new WaitForEndOfFrame();
             }
 
-            Ping p = new Ping("203.0.113.10");
+            Ping p = new Ping(PING_ADDRESS);
             yield return new WaitForSeconds(2.0f);
 
             if (INTERNET == true)
@@ -68,7 +71,7 @@ public class NetworkTools : MonoBehaviour
 
     private IEnumerator NetworkCheck2()
     {
-        Ping p = new Ping("203.0.113.10");
+        Ping p = new Ping(PING_ADDRESS);
         yield return new WaitForSeconds(2.0f);
 
         if (INTERNET == true)

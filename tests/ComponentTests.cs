@@ -96,4 +96,29 @@ public class ComponentTests
         Frames(21f, () => Input.HoldButton("Up"));
         Assert.Equal(20f, material.GetFloat("_blurSizeXY"));
     }
+
+    [Fact]
+    public void InternetCheckPingsTheSetAddressAndReportsIt()
+    {
+        NetworkTools.PING_ADDRESS = "127.0.0.1";
+        int enabled = 0;
+        var tools = Place<NetworkTools>(s => s.onInternetEnabled = () => enabled++);
+        tools.CheckNetwork();
+        Frames(2.1f);
+        Assert.True(tools.INTERNET);
+        Assert.Equal(1, enabled);
+    }
+
+    [Fact]
+    public void ButtonsSitOnTheScreenEdgesAndLabelsSlideFromOutside()
+    {
+        Place<BlurControl>(s => { s.gameObject.tag = "MainCamera"; s.transform.position = new Vector3(0f, 0f, -10f); });
+        var camera = Camera.main;
+        Assert.True(Controls.GetLeftOutPosX(camera) < Controls.GetLeftInPosX(camera));
+        Assert.True(Controls.GetLeftInPosX(camera) < 0f && Controls.GetRightInPosX(camera) > 0f);
+        Assert.True(Controls.GetRightInPosX(camera) < Controls.GetRightOutPosX(camera));
+        Assert.Equal(-2f * Screen.width, FloatingLabel.GetLeftPosX());
+        Assert.Equal(0f, FloatingLabel.GetCenterPosX());
+        Assert.Equal(2f * Screen.width, FloatingLabel.GetRightPosX());
+    }
 }

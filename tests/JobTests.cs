@@ -333,4 +333,84 @@ public class JobTests
         Assert.NotEqual(arrow, play.Object("arrowBtnChips").transform.localPosition);
         Assert.Empty(play.Errors);
     }
+
+    [Fact]
+    public void J05_TheRewardedVideoGivesTheAwaitedChipsAtOnce()
+    {
+        using var play = new Play();
+        play.Start().Do("wait 8");
+        PlayerController.Data.newChipsTime = DateTime.Now.AddMinutes(10).Ticks;
+        PlayerController.Data.newChipsExpected = true;
+        PlayerController.Data.balance = 5;
+        PlayerController.Save();
+        play.Start().Do("wait 8", "tap video", "wait 0.5");
+        Assert.True(PlayerController.Load());
+        Assert.True(PlayerController.Data.newChipsTime <= DateTime.Now.Ticks);
+
+        play.Do("tap play", "wait 1");
+        Assert.Equal("SceneGame", play.Scene);
+        Assert.True(play.WaitUntil(() => PlayerController.Data.balance == 5 + Chips.NEW_CHIPS, 10));
+        Assert.Empty(play.Errors);
+    }
+
+    [Fact]
+    public void J08_DoubleUndoClearAndRebetTheBets()
+    {
+        using var play = new Play();
+        play.ToGame(d => d.balance = 1000).Do("tap chips", "wait 0.5", "tap chip100", "wait 0.5", "tap 17", "tap red", "tap double", "wait 1");
+        Assert.Equal(400, PlayerController.Data.bet);
+        play.Do("tap double", "wait 1");
+        Assert.Equal(800, PlayerController.Data.bet);
+        play.Do("tap double", "wait 1");
+        Assert.Equal(800, PlayerController.Data.bet);
+        play.Do("tap undo", "wait 1");
+        Assert.Equal(400, PlayerController.Data.bet);
+        play.Do("tap undo", "wait 1");
+        Assert.Equal(200, PlayerController.Data.bet);
+        play.Do("tap clear", "wait 1");
+        Assert.Equal(0, PlayerController.Data.bet);
+        Assert.False(play.CanTap("undo"));
+
+        play.Do("tap 17", "wait 0.5", "tap spin", "wait 40", "tap rebet", "wait 1");
+        Assert.Equal(100, PlayerController.Data.bet);
+        Assert.Empty(play.Errors);
+    }
+
+    [Fact]
+    public void J15_PauseStopsTheGameUntilResumedOrQuitToTheMenu()
+    {
+        using var play = new Play();
+        play.ToGame();
+        Assert.False(play.CanTap("resume"));
+        play.Do("tap pause", "wait 0.5");
+        Assert.True(GameController.paused);
+        play.Do("tap pauseSounds", "tap pauseInstructions", "wait 0.5");
+        Assert.False(PlayerController.Data.sounds);
+        Assert.StartsWith("Place your chips", play.Text("instructionsText"));
+        play.Do("tap pauseBack", "wait 0.5", "tap resume", "wait 0.5");
+        Assert.False(GameController.paused);
+        Assert.False(play.CanTap("resume"));
+
+        play.Do("tap pause", "wait 0.5", "tap quitToMenu", "wait 0.5");
+        Assert.Equal("Quit to the menu?", play.Text("question"));
+        play.Do("tap pauseYes", "wait 0.5");
+        Assert.Equal("SceneMenu", play.Scene);
+        Assert.False(GameController.paused);
+        Assert.Empty(play.Errors);
+    }
+
+    [Fact]
+    public void J16_LayoutSwitchesBetweenTheClassicAndTheFrenchTable()
+    {
+        using var play = new Play();
+        play.ToGame(d => d.balance = 1000).Do("tap chips", "wait 0.5", "tap chip500", "wait 0.5");
+        var table = play.Object("canvasLayout").transform;
+        var classic = table.position;
+        play.Do("tap layout", "wait 1");
+        Assert.NotEqual(classic, table.position);
+        Assert.Equal(3, PlayerController.Data.selectedChipId);
+        play.Do("tap layout", "wait 1");
+        Assert.Equal(classic, table.position);
+        Assert.Empty(play.Errors);
+    }
 }
