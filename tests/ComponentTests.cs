@@ -112,7 +112,8 @@ public class ComponentTests
     [Fact]
     public void ButtonsSitOnTheScreenEdgesAndLabelsSlideFromOutside()
     {
-        Place<BlurControl>(s => { s.gameObject.tag = "MainCamera"; s.transform.position = new Vector3(0f, 0f, -10f); });
+        Engine.RegisterScene("Camera", () => new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>());
+        Engine.LoadScene("Camera");
         var camera = Camera.main;
         Assert.True(Controls.GetLeftOutPosX(camera) < Controls.GetLeftInPosX(camera));
         Assert.True(Controls.GetLeftInPosX(camera) < 0f && Controls.GetRightInPosX(camera) > 0f);

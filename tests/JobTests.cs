@@ -324,13 +324,21 @@ public class JobTests
     {
         using var play = new Play();
         play.Start().Do("wait 8", "tap play", "wait 3");
-        Assert.True(play.Object("objLightCanvasGroup").GetComponent<CanvasGroup>().alpha > 0f);
-        Assert.NotEqual(0f, play.Object("glowNoMask").transform.localEulerAngles.z);
-        Assert.NotEqual(0f, play.Object("objGlow").transform.localEulerAngles.z);
-        Assert.NotNull(play.Object("sparkle").GetComponent<Image>().sprite);
-        var arrow = play.Object("arrowBtnChips").transform.localPosition;
-        play.Do("wait 0.25");
-        Assert.NotEqual(arrow, play.Object("arrowBtnChips").transform.localPosition);
+        Func<object>[] decorations =
+        {
+            () => play.Object("objLightCanvasGroup").GetComponent<CanvasGroup>().alpha,
+            () => play.Object("glowNoMask").transform.localRotation,
+            () => play.Object("objGlow").transform.localRotation,
+            () => play.Object("sparkle").GetComponent<Image>().sprite,
+            () => play.Object("arrowBtnChips").transform.localPosition,
+        };
+        var seen = decorations.Select(_ => new System.Collections.Generic.HashSet<object>()).ToArray();
+        for (int frame = 0; frame < 15; frame++)
+        {
+            for (int i = 0; i < decorations.Length; i++) seen[i].Add(decorations[i]());
+            play.Do("wait 0.02");
+        }
+        Assert.All(seen, values => Assert.True(values.Count > 1));
         Assert.Empty(play.Errors);
     }
 

@@ -28,8 +28,6 @@ namespace SmartLocalization
             }
         }
 
-        public string CurrentlyLoadedCulture { get; private set; }
-
         public void ChangeLanguage(string languageCode)
         {
             string path = Path.Combine(System.AppContext.BaseDirectory, "Languages", languageCode + ".txt");
@@ -45,7 +43,6 @@ namespace SmartLocalization
                 if (split > 0) loaded[line.Substring(0, split).Trim()] = line.Substring(split + 1).Trim().Replace("\\n", "\n");
             }
             texts = loaded;
-            CurrentlyLoadedCulture = languageCode;
         }
 
         /// <summary>The text for the key in the loaded language, or null when it has none.</summary>

@@ -69,7 +69,7 @@ namespace UnityEngine
             foreach (var c in Coroutines())
             {
                 if (c.finished || c.steppedFrame == Time.frameCount || c.waitFor is WaitForEndOfFrame) continue;
-                if (c.waitFor is WaitForSeconds && Time.timeAsDouble < c.resumeAt - 1e-9) continue;
+                if (c.waitFor is WaitForSeconds && Time.timeAsDouble < c.resumeAt - 1e-6) continue;
                 c.Step();
             }
             DG.Tweening.DOTween.Step(Time.deltaTime);

@@ -35,12 +35,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.Destroy(obj);
 
         /// <summary>Clones a GameObject, its children and its components' field values.</summary>
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            var go = original as GameObject ?? (original as Component)?.gameObject;
-            var clone = Engine.Clone(go);
-            return original is GameObject ? clone as T : clone.components[go.components.IndexOf((Component)(Object)original)] as T;
-        }
+        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original as GameObject) as T;
     }
 
     public class ScriptableObject : Object { }
@@ -249,8 +244,6 @@ namespace UnityEngine
             get => localRotation.eulerAngles;
             set => localRotation = Quaternion.Euler(value);
         }
-
-        public Vector3 eulerAngles => rotation.eulerAngles;
     }
 
     public class RectTransform : Transform

@@ -16,14 +16,13 @@ namespace UnityEngine
     {
         public static int frameCount { get; private set; }
         public static double timeAsDouble { get; private set; }
-        public static float time => (float)timeAsDouble;
         public static float deltaTime => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Advance()
         {
             frameCount++;
-            timeAsDouble += deltaTime;
+            timeAsDouble += 1.0 / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
         }
     }
 
@@ -109,7 +108,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Application.Log(exception.GetType().Name + ": " + exception.Message, exception.StackTrace, LogType.Exception);
     }
 
-    public enum KeyCode { None, Escape, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
