@@ -84,7 +84,7 @@ public static class Scenes
         var game = b.Share("game", b.Make("game"));
         var gameController = b.Script<GameController>(game);
         b.Script<PlayerController>(game);
-        var layout = b.Script<LayoutScript>(game);
+        b.Script<LayoutScript>(game);
         b.Script<RouletteAnimationScript>(game);
         var chipsList = b.Script<ChipsListScript>(game);
         var statistics = b.Script<StatisticsScript>(game);
@@ -119,7 +119,7 @@ public static class Scenes
         Game(b, game, "pause", b.Make("btnPause", controlsUp), s => s.PressedPause());
         Game(b, game, "options", b.Make("btnOptions", controlsUp), s => s.PressedOptions());
         Game(b, game, "layout", b.Make("btnChangeLayout", controlsUp), s => s.PressedChangeLayout());
-        var btnLuckyWheel = b.Share("btn", b.Make("btnLuckyWheel", controlsUp));
+        var btnLuckyWheel = b.Share("btn", b.Make("btnLuckyWheel", controlsUp)); // FreeSpinScript.btn
         Game(b, game, "luckyWheel", btnLuckyWheel, s => s.PressedLuckyWheel());
         var freeSpinIn = b.Share("objFreeSpinIn", b.Text("freeSpinIn", btnLuckyWheel, "Free spin in"));
         b.Share("objTextFreeSpinTime", b.Text("freeSpinTime", freeSpinIn, string.Empty));
@@ -234,8 +234,7 @@ public static class Scenes
         var dialogNewChips = b.Shared("dialogNewChips", null);
         b.Text("label", dialogNewChips, "New chips!");
         b.Share("dialogNewChipsChip", Enumerable.Range(0, 5).Select(i => b.Make("chip" + i, dialogNewChips)).ToArray());
-        b.Script<BlurListenerScript>(b.Shared("shadow2", null), s => s.game = game);
-        b.Click("shade", b.Shared("shadow2", null), () => b.Shared("shadow2", null).GetComponent<BlurListenerScript>().CloseDialogs());
+        b.Button<BlurListenerScript>("shade", b.Shared("shadow2", null), s => s.CloseDialogs(), s => s.game = game);
 
         var newChipsInfo = b.Shared("newChipsInfo", controlsUp);
         b.Script<NewChipsInfoScript>(newChipsInfo, s => s.game = game);
