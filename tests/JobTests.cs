@@ -195,6 +195,7 @@ public class JobTests
         Assert.Equal(new[] { "5", "0" }, numbers);
         Assert.Equal("-100", play.Text("lastSpinResult"));
         Assert.Equal("0", play.Text("sessionResult"));
+        Assert.Empty(play.Errors);
     }
 
     [Fact]
@@ -243,6 +244,7 @@ public class JobTests
         Assert.Equal(Chips.DEFAULT_CHIPS + 1000, PlayerController.Data.balance);
         Assert.False(play.Shown("dailyReward"));
         Assert.All(PlayerController.Data.notificationsIdDailyReward, id => Assert.True(NotificationManager.Scheduled.ContainsKey(id)));
+        Assert.Empty(play.Errors);
     }
 
     [Fact]
@@ -267,6 +269,7 @@ public class JobTests
             Assert.False(play.Shown("dialogQuit"));
             play.Do("tap options", "wait 0.5", "tap optionsQuit", "wait 0.5", "tap quitYes");
             Assert.True(quit);
+            Assert.Empty(play.Errors);
         }
         finally
         {
@@ -302,6 +305,7 @@ public class JobTests
         Assert.Equal(Chips.DEFAULT_CHIPS + 500, PlayerController.Data.balance);
         Assert.Equal(0, PlayerController.Data.piggyBankBalance);
         Assert.False(play.CanTap("piggyBank"));
+        Assert.Empty(play.Errors);
     }
 
     [Fact]
@@ -317,6 +321,7 @@ public class JobTests
         play.Do("tap shade", "wait 0.5");
         Assert.False(play.Shown("objStatisticsDialog"));
         Assert.True(play.CanTap("spin"));
+        Assert.Empty(play.Errors);
     }
 
     [Fact]
