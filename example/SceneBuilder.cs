@@ -98,7 +98,7 @@ public class SceneBuilder
     /// Fills every inspector field of the object's scripts that the scene left empty: an object
     /// field takes the scene's shared object of that name, made under this object when none exists
     /// yet, or an object of its own when the name is listed as local; sound objects go under the
-    /// sounds group with an AudioSource; atlases, sprites and engine components are made too.
+    /// sounds group with an AudioSource; atlases and sprites are made too.
     /// </summary>
     public void Wire(GameObject go, params string[] local)
     {
@@ -128,9 +128,7 @@ public class SceneBuilder
         }
         if (type == typeof(SpriteAtlas))
             return shared.TryGetValue(name, out var atlas) ? atlas : Share(name, new SpriteAtlas { name = name });
-        if (type == typeof(Sprite)) return new Sprite { name = name };
         if (type == typeof(Sprite[])) return Enumerable.Range(0, 4).Select(i => new Sprite { name = name + i }).ToArray();
-        if (typeof(Component).IsAssignableFrom(type)) return Make(name, owner).AddComponent(type);
         return null;
     }
 }

@@ -91,28 +91,18 @@ public class JobTests
     public void J04_MenuScreensSoundsAndExit()
     {
         using var play = new Play();
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        try
-        {
-            play.Start().Do("wait 8", "tap sounds");
-            Assert.Equal("Sounds off", play.Text("soundsText"));
-            Assert.True(PlayerController.Load());
-            Assert.False(PlayerController.Data.sounds);
-            play.Do("tap instructions", "wait 0.5");
-            Assert.StartsWith("Place your chips", play.Text("instructionsText"));
-            play.Do("tap back", "tap about", "wait 0.5");
-            Assert.Equal("Version 1.0.0", play.Text("version"));
-            play.Do("tap back", "wait 0.5", "tap back", "wait 0.5");
-            Assert.Equal("Exit the game?", play.Text("question"));
-            play.Do("tap yes", "wait 0.5");
-            Assert.True(quit);
-        }
-        finally
-        {
-            Application.quitting -= onQuit;
-        }
+        play.Start().Do("wait 8", "tap sounds");
+        Assert.Equal("Sounds off", play.Text("soundsText"));
+        Assert.True(PlayerController.Load());
+        Assert.False(PlayerController.Data.sounds);
+        play.Do("tap instructions", "wait 0.5");
+        Assert.StartsWith("Place your chips", play.Text("instructionsText"));
+        play.Do("tap back", "tap about", "wait 0.5");
+        Assert.Equal("Version 1.0.0", play.Text("version"));
+        play.Do("tap back", "wait 0.5", "tap back", "wait 0.5");
+        Assert.Equal("Exit the game?", play.Text("question"));
+        play.Do("tap yes", "wait 0.5");
+        Assert.True(play.Quit);
     }
 
     [Fact]
@@ -251,30 +241,20 @@ public class JobTests
     public void J14_OptionsTabsVolumesAndQuit()
     {
         using var play = new Play();
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        try
-        {
-            play.ToGame().Do("tap options", "wait 0.5", "tap support", "wait 0.5");
-            Assert.Equal("Version 1.0.0", play.Text("version"));
-            play.Do("tap settings", "slide music 0.3", "slide sound 0.6", "tap optionsClose", "wait 0.5");
-            Assert.True(PlayerController.Load());
-            Assert.Equal(0.3f, PlayerController.Data.musicVolume);
-            Assert.Equal(0.6f, play.Object("soundClick").GetComponent<AudioSource>().volume);
+        play.ToGame().Do("tap options", "wait 0.5", "tap support", "wait 0.5");
+        Assert.Equal("Version 1.0.0", play.Text("version"));
+        play.Do("tap settings", "slide music 0.3", "slide sound 0.6", "tap optionsClose", "wait 0.5");
+        Assert.True(PlayerController.Load());
+        Assert.Equal(0.3f, PlayerController.Data.musicVolume);
+        Assert.Equal(0.6f, play.Object("soundClick").GetComponent<AudioSource>().volume);
 
-            play.Do("key escape", "wait 0.5");
-            Assert.Equal("Quit the game?", play.Text("question"));
-            play.Do("tap quitNo", "wait 0.5");
-            Assert.False(play.Shown("dialogQuit"));
-            play.Do("tap options", "wait 0.5", "tap optionsQuit", "wait 0.5", "tap quitYes");
-            Assert.True(quit);
-            Assert.Empty(play.Errors);
-        }
-        finally
-        {
-            Application.quitting -= onQuit;
-        }
+        play.Do("key escape", "wait 0.5");
+        Assert.Equal("Quit the game?", play.Text("question"));
+        play.Do("tap quitNo", "wait 0.5");
+        Assert.False(play.Shown("dialogQuit"));
+        play.Do("tap options", "wait 0.5", "tap optionsQuit", "wait 0.5", "tap quitYes");
+        Assert.True(play.Quit);
+        Assert.Empty(play.Errors);
     }
 
     [Fact]

@@ -17,14 +17,20 @@ public sealed class Play : IDisposable
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "roulette-tests", Guid.NewGuid().ToString("N"));
     public readonly List<string> Errors = new List<string>();
 
+    /// <summary>True once the game has called Application.Quit.</summary>
+    public bool Quit { get; private set; }
+
     public Play()
     {
         Directory.CreateDirectory(Folder);
         Application.persistentDataPath = Folder;
         Application.logMessageReceived += Log;
+        Application.quitting += Quitting;
         GameController.paused = false;
         UnityEngine.Random.InitState(7);
     }
+
+    private void Quitting() => Quit = true;
 
     private void Log(string condition, string stackTrace, LogType type)
     {
@@ -84,6 +90,7 @@ public sealed class Play : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= Log;
+        Application.quitting -= Quitting;
         GameController.paused = false;
         try { Directory.Delete(Folder, true); } catch (IOException) { }
     }
