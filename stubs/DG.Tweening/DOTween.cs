@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InBack, OutBack, Flash }
+    public enum Ease { Unset, Linear, InSine, InOutSine, OutQuad, InBack, OutBack, Flash }
 
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
@@ -68,9 +68,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
                 case Ease.OutQuad: case Ease.Unset: return 1f - (1f - t) * (1f - t);
                 case Ease.InBack: return c3 * t * t * t - c1 * t * t;
                 case Ease.OutBack: return 1f + c3 * (t - 1f) * (t - 1f) * (t - 1f) + c1 * (t - 1f) * (t - 1f);

@@ -120,7 +120,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) => Send(methodName, false, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => Send(methodName, true, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Send(methodName, true, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => Send(methodName, false, null, options);
 
         /// <summary>
         /// Calls the named method, public or not, on every script of this object, with the argument
@@ -195,11 +194,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
