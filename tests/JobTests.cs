@@ -74,10 +74,7 @@ public class JobTests
         play.Start().Do("wait 8", "tap play", "wait 1");
         Assert.Equal("SceneGame", play.Scene);
 
-        PlayerController.Data.savedGame = true;
-        PlayerController.Data.balance = 777;
-        PlayerController.Save();
-        play.Start().Do("wait 8", "tap play", "wait 0.5");
+        play.ToMenu(d => { d.savedGame = true; d.balance = 777; }).Do("tap play", "wait 0.5");
         Assert.Equal("Resume the saved game?", play.Text("question"));
         play.Do("tap no", "wait 0.5");
         Assert.Equal("Delete your progress and start a new game?", play.Text("question"));
@@ -109,10 +106,7 @@ public class JobTests
     public void J05_PlayIsLockedWithACountdownUntilTheNewChipsTime()
     {
         using var play = new Play();
-        play.Start().Do("wait 8");
-        PlayerController.Data.newChipsTime = DateTime.Now.AddMinutes(10).Ticks;
-        PlayerController.Save();
-        play.Start().Do("wait 8", "tap play", "wait 1");
+        play.Start().Do("wait 8").ToMenu(d => d.newChipsTime = DateTime.Now.AddMinutes(10).Ticks).Do("tap play", "wait 1");
         Assert.Equal("SceneMenu", play.Scene);
         Assert.Matches("^You get 3000 chips in (10:00|9:5[0-9])$", play.Text("newChipsIn"));
 
@@ -331,12 +325,12 @@ public class JobTests
     public void J05_TheRewardedVideoGivesTheAwaitedChipsAtOnce()
     {
         using var play = new Play();
-        play.Start().Do("wait 8");
-        PlayerController.Data.newChipsTime = DateTime.Now.AddMinutes(10).Ticks;
-        PlayerController.Data.newChipsExpected = true;
-        PlayerController.Data.balance = 5;
-        PlayerController.Save();
-        play.Start().Do("wait 8", "tap video", "wait 0.5");
+        play.Start().Do("wait 8").ToMenu(d =>
+        {
+            d.newChipsTime = DateTime.Now.AddMinutes(10).Ticks;
+            d.newChipsExpected = true;
+            d.balance = 5;
+        }).Do("tap video", "wait 0.5");
         Assert.True(PlayerController.Load());
         Assert.True(PlayerController.Data.newChipsTime <= DateTime.Now.Ticks);
 

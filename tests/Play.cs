@@ -45,6 +45,14 @@ public sealed class Play : IDisposable
         return this;
     }
 
+    /// <summary>Saves the data as set, then starts again from the intro into the menu.</summary>
+    public Play ToMenu(Action<PlayerController.PlayerData> setup)
+    {
+        setup(PlayerController.Data);
+        PlayerController.Save();
+        return Start().Do("wait 8");
+    }
+
     /// <summary>From the intro to the menu, then into the game (resuming a saved one) with the saved data set as given (no tutorial, today's reward claimed).</summary>
     public Play ToGame(Action<PlayerController.PlayerData> setup = null)
     {
