@@ -42,29 +42,49 @@ public static class GameConsole
             case "slide" when words.Length > 2: Slide(argument, float.Parse(words[2], CultureInfo.InvariantCulture)); break;
             case "wait": Wait(float.Parse(argument, CultureInfo.InvariantCulture)); break;
             case "show": Show(); break;
-            case "quit": Quit = true; break;
+            case "quit": Leave(); break;
             default: Console.WriteLine("Commands: tap NAME, touch, key escape, slide NAME VALUE, wait SECONDS, show, quit"); break;
         }
     }
 
-    /// <summary>Clicks the button as its onClick would, in a frame that also counts as a touch on the screen.</summary>
+    /// <summary>
+    /// Clicks the button as its onClick would, in a frame that also counts as a touch on the screen;
+    /// a button with press and release triggers gets the press in that frame, then the release and the click in the next.
+    /// </summary>
     public static void Tap(string name)
     {
-        if (!SceneBuilder.Buttons.TryGetValue(name, out var button) || !Reachable(button.target))
+        if (!CanTap(name))
         {
             Console.WriteLine("Nothing called '" + name + "' can be tapped now.");
             return;
         }
+        var button = SceneBuilder.Buttons[name];
+        bool triggers = SceneBuilder.Triggers.TryGetValue(button.target, out var trigger);
         Engine.Frame(() =>
         {
             Input.Touch(new Vector2(Screen.width / 2f, Screen.height / 2f));
+            if (triggers) trigger.press();
+            else button.click();
+        });
+        if (triggers) Engine.Frame(() =>
+        {
+            trigger.release();
             button.click();
         });
     }
 
+    public static bool CanTap(string name) => SceneBuilder.Buttons.TryGetValue(name, out var button) && Reachable(button.target);
+
+    /// <summary>Sends the pause a phone sends when the player leaves the game, and ends the start.</summary>
+    public static void Leave()
+    {
+        Engine.ApplicationPause(true);
+        Quit = true;
+    }
+
     private static void Slide(string name, float value)
     {
-        if (!SceneBuilder.Sliders.TryGetValue(name, out var slider) || !slider.slider.gameObject.activeInHierarchy)
+        if (!SceneBuilder.Sliders.TryGetValue(name, out var slider) || !Reachable(slider.slider.gameObject))
         {
             Console.WriteLine("No slider called '" + name + "' is shown now.");
             return;
@@ -82,8 +102,15 @@ public static class GameConsole
         while (Time.timeAsDouble < end - 1e-6 && !Quit) Engine.Frame();
     }
 
-    private static bool Reachable(GameObject go) =>
-        go.activeInHierarchy && (!go.TryGetComponent<Button>(out var button) || button.interactable);
+    private static bool Reachable(GameObject go)
+    {
+        var top = SceneBuilder.Overlays.LastOrDefault(o => o.overlay.activeInHierarchy);
+        return go.activeInHierarchy && (!go.TryGetComponent<Button>(out var button) || button.interactable)
+            && (top.overlay == null || top.inside.Any(root => Inside(go.transform, root.transform)));
+    }
+
+    private static bool Inside(Transform transform, Transform root) =>
+        transform != null && (transform == root || Inside(transform.parent, root));
 
     private static void Show()
     {
@@ -94,7 +121,7 @@ public static class GameConsole
         Console.WriteLine("tap: " + string.Join(" ", taps.Where(t => !SceneBuilder.Table.Contains(t))));
         int table = taps.Count(SceneBuilder.Table.Contains);
         if (table > 0) Console.WriteLine("tap on the table: " + table + " bet positions (0 to 36, split-A-B, street-A-B-C, corner-A-B-C-D, line-A-B-C-D-E-F, trio-0-1-2, trio-0-2-3, first-four, 1to18, 19to36, even, odd, red, black, 1st12, 2nd12, 3rd12, 2to1-1, 2to1-2, 2to1-3)");
-        var sliders = SceneBuilder.Sliders.Where(s => s.Value.slider.gameObject.activeInHierarchy).Select(s => s.Key + " " + s.Value.slider.value.ToString("0.00", CultureInfo.InvariantCulture)).ToArray();
+        var sliders = SceneBuilder.Sliders.Where(s => Reachable(s.Value.slider.gameObject)).Select(s => s.Key + " " + s.Value.slider.value.ToString("0.00", CultureInfo.InvariantCulture)).ToArray();
         if (sliders.Length > 0) Console.WriteLine("slide: " + string.Join(", ", sliders));
     }
 }

@@ -13,5 +13,6 @@ public static class Program
         string line;
         while (!GameConsole.Quit && (line = Console.ReadLine()) != null)
             GameConsole.Run(line);
+        if (!GameConsole.Quit) GameConsole.Leave();
     }
 }

@@ -18,6 +18,10 @@ public class SceneBuilder
     public static readonly HashSet<string> Table = new HashSet<string>();
     /// <summary>Each slider of the loaded scene and the handler its onValueChanged calls.</summary>
     public static readonly Dictionary<string, (Slider slider, Action changed)> Sliders = new Dictionary<string, (Slider, Action)>();
+    /// <summary>What a press and a release on each button with those triggers call.</summary>
+    public static readonly Dictionary<GameObject, (Action press, Action release)> Triggers = new Dictionary<GameObject, (Action, Action)>();
+    /// <summary>The overlays of the loaded scene, bottom to top: the top one shown takes the taps, and passes on only those inside the objects listed with it.</summary>
+    public static readonly List<(GameObject overlay, GameObject[] inside)> Overlays = new List<(GameObject, GameObject[])>();
 
     private readonly Dictionary<string, object> shared = new Dictionary<string, object>();
     private readonly GameObject sounds;
@@ -27,6 +31,8 @@ public class SceneBuilder
         Buttons.Clear();
         Table.Clear();
         Sliders.Clear();
+        Triggers.Clear();
+        Overlays.Clear();
         var camera = Share("mainCamera", Make("Main Camera"));
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 0f, -10f);
@@ -93,6 +99,10 @@ public class SceneBuilder
     }
 
     public void Slider(string name, Slider slider, Action changed) => Sliders[name] = (slider, changed);
+
+    public void Trigger(GameObject go, Action press, Action release) => Triggers[go] = (press, release);
+
+    public void Overlay(GameObject overlay, params GameObject[] inside) => Overlays.Add((overlay, inside));
 
     /// <summary>
     /// Fills every inspector field of the object's scripts that the scene left empty: an object

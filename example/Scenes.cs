@@ -39,7 +39,7 @@ public static class Scenes
         var menu = b.Script<MenuController>(game);
         b.Script<PlayerController>(game);
         b.Script<MenuNewChipsController>(game);
-        game.AddComponent<AudioSource>();
+        game.AddComponent<AudioSource>().playOnAwake = true;
 
         var mainMenu = b.Shared("mainMenu", null);
         Menu(b, game, "play", b.Shared("btnPlay", mainMenu), s => s.PressedPlay());
@@ -61,7 +61,7 @@ public static class Scenes
         b.Share("objNewChipsCounterText", b.Text("newChipsIn", newChips, string.Empty));
         b.Share("objNoInternetInfo", b.Text("noInternet", newChips, "No internet connection"));
         b.Button<RewardedVideoButtonScript>("video", b.Shared("objRewardedVideoBtn", newChips), s => s.PressedBtnRewardedVideo(), s => s.game = game);
-        b.Button<RewardedVideoIconScript>("videoIcon", b.Make("rewardedVideoIcon", newChips), s => s.PressedRewardedVideoIcon(), s => s.game = game);
+        b.Button<RewardedVideoIconScript>("videoIcon", b.Make("rewardedVideoIcon", b.Shared("objRewardedVideoBtn", null)), s => s.PressedRewardedVideoIcon(), s => s.game = game);
         b.WireAll();
     }
 
@@ -94,7 +94,7 @@ public static class Scenes
         var pause = b.Script<PauseMenuController>(game);
         b.Script<DailyRewardScript>(game);
         b.Script<FreeSpinScript>(game);
-        game.AddComponent<AudioSource>();
+        game.AddComponent<AudioSource>().playOnAwake = true;
 
         // Top and bottom controls
         var controlsUp = b.Shared("controlsUp", null);
@@ -109,8 +109,15 @@ public static class Scenes
         b.Share("dialogBetValue", b.Text("chipsListBet", dialogBalance, string.Empty));
         var btnPlay = b.Shared("btnPlay", controlsDown);
         Game(b, game, "spin", btnPlay, s => s.PressedPlay());
-        b.Script<BtnSpinController>(btnPlay);
-        b.Script<ObjectGlowScript>(b.Make("spinShine", btnPlay));
+        var spinLight = b.Script<BtnSpinController>(btnPlay);
+        b.Trigger(btnPlay, spinLight.ShowLight, spinLight.HideLight);
+        b.Script<ObjectGlowScript>(b.Make("spinShine", btnPlay), s =>
+        {
+            s.startPosition = b.Make("shineStart", btnPlay);
+            s.startPosition.transform.localPosition = new Vector3(-150f, 0f, 0f);
+            s.endPosition = b.Make("shineEnd", btnPlay);
+            s.endPosition.transform.localPosition = new Vector3(150f, 0f, 0f);
+        });
         Game(b, game, "chips", b.Shared("btnChips", controlsDown), s => s.PressedChips());
         Game(b, game, "rebet", b.Shared("btnRebet", controlsDown), s => s.PressedRebet());
         Game(b, game, "undo", b.Shared("btnUndo", controlsDown), s => s.PressedUndo());
@@ -124,12 +131,18 @@ public static class Scenes
         var freeSpinIn = b.Share("objFreeSpinIn", b.Text("freeSpinIn", btnLuckyWheel, "Free spin in"));
         b.Share("objTextFreeSpinTime", b.Text("freeSpinTime", freeSpinIn, string.Empty));
         b.Share("objSpinNow", b.Text("spinNow", btnLuckyWheel, "Spin now!"));
-        b.Script<GlowController>(b.Shared("btnGlow", btnLuckyWheel));
-        b.Wire(b.Shared("btnGlow", null), "objGlow", "content", "center");
+        b.Script<GlowController>(b.Shared("btnGlow", btnLuckyWheel), s =>
+        {
+            s.objGlow = b.Make("objGlow", s.gameObject);
+            s.content = b.Make("content", s.objGlow);
+            s.content.transform.localPosition = new Vector3(0f, 50f, 0f);
+        });
+        b.Wire(b.Shared("btnGlow", null), "center");
         var statisticsPanel = b.Shared("statistics", null);
         var btnStatistics = b.Shared("btnStatistics", statisticsPanel);
         Game(b, game, "statistics", btnStatistics, s => s.PressedStatistics());
-        b.Script<BtnStatisticsScript>(btnStatistics);
+        var statisticsLight = b.Script<BtnStatisticsScript>(btnStatistics);
+        b.Trigger(btnStatistics, statisticsLight.SetActive, statisticsLight.SetInactive);
 
         // Table: the 154 bet positions and their highlights
         var canvasLayout = b.Share("objCanvas", b.Shared("canvasLayout", null));
@@ -234,7 +247,8 @@ public static class Scenes
         var dialogNewChips = b.Shared("dialogNewChips", null);
         b.Text("label", dialogNewChips, "New chips!");
         b.Share("dialogNewChipsChip", Enumerable.Range(0, 5).Select(i => b.Make("chip" + i, dialogNewChips)).ToArray());
-        b.Button<BlurListenerScript>("shade", b.Shared("shadow2", null), s => s.CloseDialogs(), s => s.game = game);
+        var shade = b.Shared("shadow2", null);
+        b.Button<BlurListenerScript>("shade", shade, s => s.CloseDialogs(), s => s.game = game);
 
         var newChipsInfo = b.Shared("newChipsInfo", controlsUp);
         b.Script<NewChipsInfoScript>(newChipsInfo, s => s.game = game);
@@ -261,7 +275,8 @@ public static class Scenes
         b.Share("contentSupportVersion", b.Text("version", b.Shared("contentSupport", null), string.Empty));
         b.Click("optionsClose", b.Make("btnCloseOptions", panel), () => options.CloseOptions());
         b.Click("optionsQuit", b.Make("btnQuit", panel), () => options.PressedBtnQuit());
-        var quitContent = b.Shared("dialogQuitContent", b.Shared("dialogQuit", null));
+        var dialogQuit = b.Shared("dialogQuit", null);
+        var quitContent = b.Shared("dialogQuitContent", dialogQuit);
         b.Text("question", quitContent, "Quit the game?");
         Game(b, game, "quitYes", b.Make("btnYes", quitContent), s => s.PressedYes());
         Game(b, game, "quitNo", b.Make("btnNo", quitContent), s => s.PressedNo());
@@ -339,7 +354,7 @@ public static class Scenes
 
         // Tutorial
         var tutorial = b.Shared("tutorial", null);
-        b.Script<TutorialScript>(tutorial, s =>
+        var tutorialScript = b.Script<TutorialScript>(tutorial, s =>
         {
             s.shadow = b.Make("tutorialShadow", tutorial);
             s.btnSpin = btnPlay;
@@ -350,6 +365,15 @@ public static class Scenes
         Game(b, game, "tutorialChips", b.Shared("btnChipsNew", tutorial), s => s.PressedChips());
         Game(b, game, "tutorialSpin", b.Shared("btnSpinNew", tutorial), s => s.PressedPlay());
         Position(b, game, "tutorialRed", Bets.ID_DOWN_BET_RED, -1, b.Shared("positionRed", tutorial), s => { s.betType = Bets.BetType.OutsideBet; s.outsideBet = Bets.OutsideBet.BetRed; }, false);
+
+        // What each overlay lets through, bottom to top
+        b.Overlay(shade, shade, chipsTable, statisticsDialog);
+        b.Overlay(tutorialScript.shadow, tutorial, chipsTable);
+        b.Overlay(daily, daily);
+        b.Overlay(luckyWheel, luckyWheel);
+        b.Overlay(pauseCanvas, pauseCanvas);
+        b.Overlay(panel, panel);
+        b.Overlay(dialogQuit, dialogQuit);
 
         // Decorations
         var decorations = b.Make("decorations", canvasLayout);

@@ -1135,21 +1135,24 @@ public class LayoutScript : MonoBehaviour {
 	}
 
 
-	// Uses after DOUBLE button - clones every chip on its position
+	// Uses after DOUBLE button - clones every chip on its position, only when every chip can be cloned
 	public void Double() {
 		int totalValue = 0;
 		int count = currentChipsCount;
+		if (count * 2 > Bets.MAX_CHIPS_IN_LAYOUT)
+			return;
+		for (int i = 0; i < count; i++)
+			if (currentChipsCountOnPosition [createdChip [i].GetComponent<ChipItemScript> ().GetPositionId ()] * 2 > Bets.MAX_CHIPS_ON_POSITION)
+				return;
 		GameObject go = new GameObject ();
 		for (int i = 0; i < count; i++) {
 			script = createdChip [i].GetComponent<ChipItemScript> ();
 			int chipValueId = script.GetChipValueId ();
-			int clonedCount = currentChipsCount;
 			go.transform.localPosition = script.GetReferencePosition ();
 			go.transform.localScale = script.GetScale ();
 			go.transform.localRotation = script.GetRotation ();
 			CreateClonedBet (go.transform, script.GetPositionId (), chipValueId);
-			if (currentChipsCount > clonedCount)
-				totalValue += Chips.CHIP_VALUE [chipValueId];
+			totalValue += Chips.CHIP_VALUE [chipValueId];
 		}
 		Destroy (go);
 		SendMessage ("UpdateBet", totalValue);

@@ -64,7 +64,7 @@ public class MenuNewChipsController : MonoBehaviour  {
                 activeNotification = true;
             }
 
-            newChipsIn = LanguageManager.Instance.GetTextValue("new_chips_in_1") + " " + Chips.DEFAULT_CHIPS + " " + LanguageManager.Instance.GetTextValue("new_chips_in_2");
+            newChipsIn = LanguageManager.Instance.GetTextValue("new_chips_in_1") + " " + Chips.NEW_CHIPS + " " + LanguageManager.Instance.GetTextValue("new_chips_in_2");
             SetTime();
 
             this.objNewChips.SetActive(true);

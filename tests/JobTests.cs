@@ -43,6 +43,18 @@ public class JobTests
         Assert.Equal(1234, PlayerController.Data.balance);
     }
 
+    [Fact]
+    public void J02_LeavingTheGameSavesTheChipsOnTheTable()
+    {
+        using var play = new Play();
+        play.ToGame().Do("tap 17", "wait 1", "quit");
+        Assert.True(PlayerController.Load());
+        Assert.Equal(1, PlayerController.Data.savedCurrentChipsCount);
+        play.ToGame().Do("wait 1");
+        Assert.Equal(10, PlayerController.Data.bet);
+        Assert.Empty(play.Errors);
+    }
+
     [Theory]
     [InlineData("de-DE", true, "Töne an")]
     [InlineData("pt-BR", false, "Sons ligados")]
@@ -88,8 +100,11 @@ public class JobTests
     public void J04_MenuScreensSoundsAndExit()
     {
         using var play = new Play();
-        play.Start().Do("wait 8", "tap sounds");
+        play.Start().Do("wait 8");
+        Assert.True(play.Object("game").GetComponent<AudioSource>().isPlaying);
+        play.Do("tap sounds");
         Assert.Equal("Sounds off", play.Text("soundsText"));
+        Assert.False(play.Object("game").GetComponent<AudioSource>().isPlaying);
         Assert.True(PlayerController.Load());
         Assert.False(PlayerController.Data.sounds);
         play.Do("tap instructions", "wait 0.5");
@@ -108,7 +123,7 @@ public class JobTests
         using var play = new Play();
         play.Start().Do("wait 8").ToMenu(d => d.newChipsTime = DateTime.Now.AddMinutes(10).Ticks).Do("tap play", "wait 1");
         Assert.Equal("SceneMenu", play.Scene);
-        Assert.Matches("^You get 3000 chips in (10:00|9:5[0-9])$", play.Text("newChipsIn"));
+        Assert.Matches("^You get 10000 chips in (10:00|9:5[0-9])$", play.Text("newChipsIn"));
 
         PlayerController.Data.newChipsTime = DateTime.Now.Ticks;
         play.Do("wait 0.5");
@@ -286,8 +301,9 @@ public class JobTests
     public void J19_TheShadeClosesTheChipsListAndStatistics()
     {
         using var play = new Play();
-        play.ToGame().Do("tap chips", "wait 0.5");
+        play.ToGame().Do("tap chips", "wait 0.5", "tap 17");
         Assert.True(play.Shown("objChipsTable"));
+        Assert.Equal(0, PlayerController.Data.bet);
         play.Do("tap shade", "wait 0.5");
         Assert.False(play.Shown("objChipsTable"));
         play.Do("tap statistics", "wait 0.5");
@@ -307,7 +323,6 @@ public class JobTests
         {
             () => play.Object("objLightCanvasGroup").GetComponent<CanvasGroup>().alpha,
             () => play.Object("glowNoMask").transform.localRotation,
-            () => play.Object("objGlow").transform.localRotation,
             () => play.Object("sparkle").GetComponent<Image>().sprite,
             () => play.Object("arrowBtnChips").transform.localPosition,
         };
@@ -318,6 +333,9 @@ public class JobTests
             play.Do("wait 0.02");
         }
         Assert.All(seen, values => Assert.True(values.Count > 1));
+        Assert.False(play.Shown("objGlow"));
+        Assert.True(play.WaitUntil(() => play.Shown("objGlow"), 6));
+        Assert.True(play.WaitUntil(() => !play.Shown("objGlow"), 3));
         Assert.Empty(play.Errors);
     }
 
@@ -360,6 +378,12 @@ public class JobTests
 
         play.Do("tap 17", "wait 0.5", "tap spin", "wait 40", "tap rebet", "wait 1");
         Assert.Equal(100, PlayerController.Data.bet);
+
+        play.Do("tap clear", "tap chips", "wait 0.5", "tap chip10", "wait 0.5").Do(Enumerable.Repeat("tap black", 15).ToArray());
+        play.Do("tap double", "wait 1");
+        Assert.Equal(150, PlayerController.Data.bet);
+        play.Do("tap undo", "wait 1");
+        Assert.Equal(140, PlayerController.Data.bet);
         Assert.Empty(play.Errors);
     }
 
@@ -367,10 +391,12 @@ public class JobTests
     public void J15_PauseStopsTheGameUntilResumedOrQuitToTheMenu()
     {
         using var play = new Play();
-        play.ToGame();
+        play.ToGame().Do("tap 17");
+        Assert.True(play.Object("game").GetComponent<AudioSource>().isPlaying);
         Assert.False(play.CanTap("resume"));
-        play.Do("tap pause", "wait 0.5");
+        play.Do("tap pause", "wait 0.5", "tap spin");
         Assert.True(GameController.paused);
+        Assert.Equal(GameController.GameState.Idle, GameController.currentGameState);
         play.Do("tap pauseSounds", "tap pauseInstructions", "wait 0.5");
         Assert.False(PlayerController.Data.sounds);
         Assert.StartsWith("Place your chips", play.Text("instructionsText"));

@@ -92,8 +92,7 @@ public sealed class Play : IDisposable
 
     public bool Shown(string name) => Engine.Objects.Any(o => o.name == name && o.activeInHierarchy);
 
-    public bool CanTap(string name) =>
-        SceneBuilder.Buttons.TryGetValue(name, out var b) && b.target.activeInHierarchy && (!b.target.TryGetComponent<Button>(out var button) || button.interactable);
+    public bool CanTap(string name) => GameConsole.CanTap(name);
 
     public void Dispose()
     {

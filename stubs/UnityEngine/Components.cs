@@ -53,6 +53,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
+        public bool playOnAwake { get; set; }
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;

@@ -87,6 +87,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Sends OnApplicationPause to every active object, as the player does when the app goes to the background.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var go in objects.ToArray()) go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
+        }
+
         private static bool Runs(MonoBehaviour mb) => mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy;
 
         private static MonoBehaviour[] Behaviours() =>
@@ -151,10 +157,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Awake, parents first, for each script of an active object that has not woken yet.</summary>
+        /// <summary>Awake, parents first, for each script of an active object that has not woken yet; a sound that plays on awake starts.</summary>
         private static void Wake(GameObject go)
         {
             if (!go.activeInHierarchy || go.destroyed) return;
+            foreach (var audio in go.components.OfType<AudioSource>())
+                if (audio.playOnAwake && audio.enabled) audio.Play();
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
             {
                 if (mb.awoken || mb.destroyed) continue;
