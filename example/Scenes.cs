@@ -370,7 +370,7 @@ public static class Scenes
         b.Overlay(shade, shade, chipsTable, statisticsDialog);
         b.Overlay(tutorialScript.shadow, tutorial, chipsTable);
         b.Overlay(daily, daily);
-        b.Overlay(luckyWheel, luckyWheel);
+        b.Overlay(luckyDialog, luckyDialog);
         b.Overlay(pauseCanvas, pauseCanvas);
         b.Overlay(panel, panel);
         b.Overlay(dialogQuit, dialogQuit);

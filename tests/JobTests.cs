@@ -220,9 +220,12 @@ public class JobTests
         play.ToGame().Do("tap luckyWheel", "wait 1", "tap luckySpin", "wait 0.7", "touch");
         Assert.True(play.WaitUntil(() => play.Shown("luckyWinValue"), 20));
         int win = int.Parse(play.Text("luckyWinValue"), NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
-        play.Do("wait 2", "touch", "wait 8");
+        play.Do("wait 2", "touch");
+        Assert.True(play.WaitUntil(() => PlayerController.Data.balance == Chips.DEFAULT_CHIPS + win, 10));
+        play.Do("wait 1");
+        Assert.True(play.CanTap("chips"));
+        play.Do("wait 7");
 
-        Assert.Equal(Chips.DEFAULT_CHIPS + win, PlayerController.Data.balance);
         Assert.False(play.Shown("luckyWheel"));
         Assert.Matches("^(8:00:00|7:59:5[0-9])$", play.Text("freeSpinTime"));
         Assert.Contains(NotificationManager.Scheduled.Values, n => n.StartsWith("0.08:00:00|") && n.EndsWith("Your free spin of the lucky wheel is ready!"));
