@@ -34,6 +34,10 @@ public class AnimationButtonScript : AnimationBaseScript {
     /// Swaps which of onTextRGB and offTextRGB the setters apply and which one a fade starts from.
     /// </summary>
     public bool reverseColorBehaviour;
+    /// <summary>
+    /// The running fade; it is started from an enumerator, so only this handle can stop it.
+    /// </summary>
+    private Coroutine fadeCoroutine;
     
 	
     /// <summary>
@@ -94,18 +98,18 @@ public class AnimationButtonScript : AnimationBaseScript {
     }
 
     /// <summary>
-    /// The parameter hides the inherited on field. With fadeTest the argument is ignored and the
-    /// button fades off; otherwise blinking stops and the requested look is set at once.
+    /// The parameter hides the inherited on field. Blinking stops; with fadeTest the argument is
+    /// ignored and the button fades off, otherwise the requested look is set at once.
     /// </summary>
     public void stopAnimation( bool on )
     {
+        StopCoroutine("startBlinking");
         if(fadeTest)
         {
             StopCoroutine("fade");
             setNewOffState();
 
         }else{
-            StopCoroutine("startBlinking");
             if( !on )
             {
                 if( fadeTest )
@@ -157,8 +161,8 @@ public class AnimationButtonScript : AnimationBaseScript {
             }
 
             // Example with a count of 2: the look toggles at counter 0, 1 and 2, and at 2
-            // stopAnimation(true) is called. Without fadeTest this halts the coroutine at its next
-            // yield and leaves the button on, so count + 1 toggles happen.
+            // stopAnimation(true) is called. This halts the coroutine at its next yield and leaves
+            // the button on, or fading off with fadeTest, so count + 1 toggles happen.
             if(numOfBlinkTimes != -1)
             {
                 if(numOfBlinkTimes == blinkCounter)
@@ -174,12 +178,14 @@ public class AnimationButtonScript : AnimationBaseScript {
 
     public void setNewOnState()
     {
-        StartCoroutine( fade(true, 0.3f, 0.9f, 0.0f ));
+        if( fadeCoroutine != null ) StopCoroutine( fadeCoroutine );
+        fadeCoroutine = StartCoroutine( fade(true, 0.3f, 0.9f, 0.0f ));
     }
 
     public void setNewOffState()
     {
-        StartCoroutine( fade(false, 0.3f, 0.9f, 0.0f) );
+        if( fadeCoroutine != null ) StopCoroutine( fadeCoroutine );
+        fadeCoroutine = StartCoroutine( fade(false, 0.3f, 0.9f, 0.0f) );
     }
 
     private IEnumerator fade( bool fadeIn, float time, float maxVal, float minVal )
@@ -192,10 +198,12 @@ public class AnimationButtonScript : AnimationBaseScript {
         // per pass whether it goes up or down.
         float diff = maxVal / Frames;
         // Example with on.r 1, off.r 0.4 and Frames 15: diffR is 0.04, so a reversed fade-in
-        // starts at 1 and subtracts 0.04 per pass, showing 0.4 on the last pass.
-        float diffR = (onTextRGB.r - offTextRGB.r) / Frames;
-        float diffG = (onTextRGB.g - offTextRGB.g) / Frames;
-        float diffB = (onTextRGB.b - offTextRGB.b) / Frames;
+        // starts at 1 and subtracts 0.04 per pass, showing 0.4 on the last pass. Without
+        // reverseColorBehaviour the start and end swap, so the step is negated.
+        float sign = reverseColorBehaviour ? 1f : -1f;
+        float diffR = sign * Mathf.Abs(onTextRGB.r - offTextRGB.r) / Frames;
+        float diffG = sign * Mathf.Abs(onTextRGB.g - offTextRGB.g) / Frames;
+        float diffB = sign * Mathf.Abs(onTextRGB.b - offTextRGB.b) / Frames;
         Color currTextRGB;
         // The start colour is off for a fade-in and on for a fade-out, or the other way round when
         // reverseColorBehaviour is set.
@@ -360,11 +368,11 @@ public class AnimationButtonScript : AnimationBaseScript {
         {
             if(!reverseColorBehaviour)
             {
-                textComponent.color = onTextRGB;
+                textComponent.color = offTextRGB;
             }
             else
             {
-                textComponent.color = offTextRGB;
+                textComponent.color = onTextRGB;
             }
         }
         if(image == null)

@@ -31,8 +31,7 @@ public class AnimationItemScript : AnimationBaseScript
 			StopCoroutine ("startBlinking");
 			if (on)
 			{
-				image.sprite = offDefault;
-				on = false;
+				setOffState();
 			}
 		}
 	}

@@ -1396,7 +1396,7 @@ public class Bets
 
         // First Four
         else if (iField == Bets.ID_FIRST_FOUR)
-            iMul = 7;
+            iMul = 9;
 
         if (iMul > 0)
         {
@@ -1460,7 +1460,7 @@ public class Bets
 
         // First Four
         else if (iField == Bets.ID_FIRST_FOUR)
-            iMul = 7;
+            iMul = 9;
 
         return iMul;
     }

@@ -23,7 +23,7 @@ public class Controls
 
 	public static float GetLeftOutPosX(Camera cam)
 	{
-		Vector3 srcPos = new Vector3 (0f-xShiftRight, 1f, 0);
+		Vector3 srcPos = new Vector3 (0f-xShiftLeft, 1f, 0);
 		float posConv = cam.ViewportToWorldPoint (srcPos).x;
 
 		return posConv;

@@ -112,9 +112,9 @@ public class DailyRewardScript : MonoBehaviour {
 		}
 
 		if (dailyRewardEnabled) {
-			if (toDay > lastDay + 1) {
+			if ((toDate.Date - lastDate.Date).Days > 1) {
 				PlayerController.Data.dailyRewardCounter = 0;
-			} else {
+			} else if (toDate.Date != lastDate.Date) {
 				PlayerController.Data.dailyRewardCounter ++ ;
 				if (PlayerController.Data.dailyRewardCounter >= DAILY_REWARD_ITEMS) {
 					PlayerController.Data.dailyRewardCounter = 0;

@@ -543,12 +543,15 @@ public class DialogAnimationScript : MonoBehaviour {
             }
             while(GameController.paused) { yield return null; }
 
-            // Deactivation happens in OnComplete, so Update keeps treating the dialog as open, and
-            // tap-closable, until the close tween ends.
+            // Deactivation happens in OnComplete, so Update keeps treating the dialog as open until
+            // the close tween ends; the same lock as CloseDialog's keeps taps from closing it again.
+            closeDialogCounter = 500;
             if(currentDialogType == DialogType.WinningNumber) {
                 dialogWinningNumber.transform.DOScale(0f, durationClose).SetEase(easeClose).OnComplete( delegate{
                     dialogWinningNumber.SetActive(false);
                 } );
+                particlesWinningNumber.Stop();
+                SendMessage("AfterCloseDialog");
             } else if(currentDialogType == DialogType.Win) {
                 if(dialogWinSmall.activeInHierarchy) {
                     dialogWinSmall.transform.DOScale(0f, durationClose).SetEase(easeClose).OnComplete( delegate{
@@ -569,6 +572,7 @@ public class DialogAnimationScript : MonoBehaviour {
                     dialogWinShine.SetActive(false);
                     dialogWin.SetActive(false);
                 } );
+                particlesWin.Stop();
             } else if(currentDialogType == DialogType.Lose) {
                 dialogLose.transform.DOLocalMoveX(xLabelValueRight, durationClose).SetEase(easeClose).OnComplete( delegate{
                     dialogLose.SetActive(false);

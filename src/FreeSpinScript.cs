@@ -65,6 +65,7 @@ public class FreeSpinScript : MonoBehaviour
 				canvasGroupBtn.alpha = BTN_ACTIVE_ALPHA;
 				canvasGroupBtnLight.alpha = BTN_ACTIVE_ALPHA;
 				btnGlow.SetActive(true);
+				setNotification = false;
 			}
 			else
 			{
@@ -104,8 +105,7 @@ public class FreeSpinScript : MonoBehaviour
 				canvasGroupBtnLight.alpha = BTN_INACTIVE_ALPHA;
 				btnGlow.SetActive(false);
 			}
-
-			if(!PlayerController.Data.tutorial && !btnGlow.activeInHierarchy)
+			else if(!PlayerController.Data.tutorial && !btnGlow.activeInHierarchy)
 			{
 				btnGlow.SetActive(true);
 			}

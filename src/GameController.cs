@@ -1686,6 +1686,7 @@ public class GameController : MonoBehaviour {
             PlayerController.Data.newChipsExpected = false;
             PlayerController.Data.gameOverEnabled = true;
             PlayerController.Save();
+            setNotification = false;
         }
 
         yield return new WaitForSeconds(3f);

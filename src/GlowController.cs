@@ -120,7 +120,7 @@ public class GlowController:MonoBehaviour
             {
                 if (currOp > 0)
                 {
-                    if (content.transform.position.y >= -center.transform.position.y)
+                    if (content.transform.position.y >= center.transform.position.y)
                     {
                         currOp -= opacityStep * 3.5f;
                     }

@@ -31,7 +31,7 @@ public class GlowScript : MonoBehaviour
 		} else {
 			objNoMask.SetActive (false);
 			objMaskLeft.SetActive (false);
-			objMaskRight.SetActive (true);
+			objMaskRight.SetActive (false);
 
 			counter = START_DELAY;
 		}

@@ -213,6 +213,7 @@ public class LuckyWheelDialogScript : MonoBehaviour
         }
 
         closeDialogCounter = 500;
+        SetDialogStep(DialogStep.None);
 
         dialogWinSmall.transform.DOScale(0, durationClose).SetEase(easeClose).OnComplete(() => {
             dialogWinSmall.SetActive(false);

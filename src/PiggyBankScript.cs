@@ -71,6 +71,7 @@ public class PiggyBankScript : MonoBehaviour {
 		if(PlayerController.Data.piggyBankBalance > 0){
 			game.SendMessage("UpdateBalance", PlayerController.Data.piggyBankBalance);
 			PlayerController.Data.piggyBankBalance = 0;
+			showedPiggyBankBalance = 0;
 			PlayerController.Save();
 			piggyBankBtn.SetActive(false);
 		}

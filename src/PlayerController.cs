@@ -106,9 +106,9 @@ public class PlayerController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns false without touching Data when no save exists; otherwise it replaces Data with the
-    /// deserialized record and returns true. If the file names a type the binder refuses,
-    /// Deserialize throws and the exception reaches the caller instead of producing false.
+    /// Returns false without touching Data when no save exists, or when the file can't be read: it
+    /// is cut short, or it names a type the binder refuses. Otherwise it replaces Data with the
+    /// deserialized record and returns true.
     /// </summary>
     public static bool Load()
     {
@@ -118,9 +118,17 @@ public class PlayerController : MonoBehaviour {
             // The binder is asked to resolve each type name found in the stream before objects of
             // that type are built.
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/save.gd", FileMode.Open);
-            Data = (PlayerData)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/save.gd", FileMode.Open))
+            {
+                try
+                {
+                    Data = (PlayerData)bf.Deserialize(file);
+                }
+                catch (SerializationException)
+                {
+                    return false;
+                }
+            }
             return true;
         }
         else
@@ -217,8 +225,8 @@ public class PlayerController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Copies the transform's local position, its local scale and the x, y and z fields of its
-    /// localRotation into slot id of the last-bets arrays; only Data in memory changes.
+    /// Copies the transform's local position, its local scale and its local Euler angles into slot
+    /// id of the last-bets arrays; only Data in memory changes.
     /// </summary>
     public static void SetSavedLastChipTransform(int id, Transform referenceTransform)
     {
@@ -231,9 +239,9 @@ public class PlayerController : MonoBehaviour {
         Data.savedLastChipsScaleZ[id] = referenceTransform.localScale.z;
 
 
-        Data.savedLastChipsRotationX[id] = referenceTransform.localRotation.x;
-        Data.savedLastChipsRotationY[id] = referenceTransform.localRotation.y;
-        Data.savedLastChipsRotationZ[id] = referenceTransform.localRotation.z;
+        Data.savedLastChipsRotationX[id] = referenceTransform.localEulerAngles.x;
+        Data.savedLastChipsRotationY[id] = referenceTransform.localEulerAngles.y;
+        Data.savedLastChipsRotationZ[id] = referenceTransform.localEulerAngles.z;
 
     }
 
@@ -275,9 +283,9 @@ public class PlayerController : MonoBehaviour {
         Data.savedCurrentChipsScaleZ[id] = referenceTransform.localScale.z;
 
 
-        Data.savedCurrentChipsRotationX[id] = referenceTransform.localRotation.x;
-        Data.savedCurrentChipsRotationY[id] = referenceTransform.localRotation.y;
-        Data.savedCurrentChipsRotationZ[id] = referenceTransform.localRotation.z;
+        Data.savedCurrentChipsRotationX[id] = referenceTransform.localEulerAngles.x;
+        Data.savedCurrentChipsRotationY[id] = referenceTransform.localEulerAngles.y;
+        Data.savedCurrentChipsRotationZ[id] = referenceTransform.localEulerAngles.z;
 
     }
 

@@ -28,7 +28,7 @@ public class TutorialArrowScript : MonoBehaviour {
 		defaultLocalPosition = gameObject.transform.localPosition;
 		StopCoroutine("StartAnimation");
 		jumpEnabled = false;
-		counter = DURATION;
+		counter = DURATION * 1000f;
 
 	}
 	

@@ -7,6 +7,7 @@ public class WheelLightsScript : MonoBehaviour
     public GameObject[]                 lights;
 
     private Image[]                     imagesLights;
+    private Sprite                      spriteLightSmall, spriteLightBig;
 
     private float counter;
 	private int step;
@@ -20,6 +21,8 @@ public class WheelLightsScript : MonoBehaviour
         {
             imagesLights[i] = lights[i].GetComponent<Image>();
         }
+        spriteLightSmall = atlasWheelLights.GetSprite("lucky_wheell_light_small");
+        spriteLightBig = atlasWheelLights.GetSprite("lucky_wheell_light_big");
     }
 
 
@@ -30,11 +33,11 @@ public class WheelLightsScript : MonoBehaviour
         {
             if (i % 2 == 0)
             {
-                imagesLights[i].sprite = atlasWheelLights.GetSprite("lucky_wheell_light_small");
+                imagesLights[i].sprite = spriteLightSmall;
             }
             else
             {
-                imagesLights[i].sprite = atlasWheelLights.GetSprite("lucky_wheell_light_big");
+                imagesLights[i].sprite = spriteLightBig;
             }
         }
 
@@ -69,11 +72,11 @@ public class WheelLightsScript : MonoBehaviour
         {
             if (i % 2 == step)
             {
-                imagesLights[i].sprite = atlasWheelLights.GetSprite("lucky_wheell_light_small");
+                imagesLights[i].sprite = spriteLightSmall;
             }
             else
             {
-                imagesLights[i].sprite = atlasWheelLights.GetSprite("lucky_wheell_light_big");
+                imagesLights[i].sprite = spriteLightBig;
             }
         }
     }

@@ -28,6 +28,16 @@ public class ComponentTests
 
     private static readonly Sprite On = new Sprite { name = "on" }, Off = new Sprite { name = "off" };
 
+    private static readonly Color Black = new Color(0f, 0f, 0f, 1f);
+
+    private static Text Label(AnimationBaseScript script)
+    {
+        script.changeTextColor = true;
+        script.onTextRGB = Color.white;
+        script.offTextRGB = Black;
+        return script.textComponent = new GameObject("label").AddComponent<Text>();
+    }
+
     [Fact]
     public void ItemBlinksEveryIntervalUntilStoppedOff()
     {
@@ -48,13 +58,16 @@ public class ComponentTests
     [Fact]
     public void ButtonBlinksTheGivenCountAndStaysOn()
     {
-        var button = Place<AnimationButtonScript>(s => { s.onDefault = On; s.offDefault = Off; s.interval = 0.5f; s.onPressed = On; });
+        Text label = null;
+        var button = Place<AnimationButtonScript>(s => { s.onDefault = On; s.offDefault = Off; s.interval = 0.5f; s.onPressed = On; label = Label(s); });
         var image = button.GetComponent<Image>();
 
         button.startAnimation(2);
         Assert.Same(On, image.sprite);
+        Assert.Equal(Color.white, label.color);
         Frames(0.5f);
         Assert.Same(Off, image.sprite);
+        Assert.Equal(Black, label.color);
         Frames(0.5f);
         Assert.Same(On, image.sprite);
         Frames(2f);
@@ -63,20 +76,30 @@ public class ComponentTests
     }
 
     [Fact]
-    public void ButtonFadesItsOverlayInAndOut()
+    public void ButtonFadesItsOverlayAndLabelInAndOutAndEndsCountedBlinkingOff()
     {
+        Text label = null;
         var button = Place<AnimationButtonScript>(s =>
         {
             s.fadeTest = true;
             s.overlayImage = new GameObject("overlay").AddComponent<Image>();
             s.overlayImagePressed = new GameObject("overlayPressed").AddComponent<Image>();
+            label = Label(s);
         });
         button.overlayImage.color = new Color(1f, 1f, 1f, 0f);
 
         button.setNewOnState();
         Frames(0.5f);
         Assert.InRange(button.overlayImage.color.a, 0.85f, 0.95f);
+        Assert.InRange(label.color.r, 0.95f, 1.05f);
         button.setNewOffState();
+        Frames(0.5f);
+        Assert.InRange(button.overlayImage.color.a, -0.05f, 0.05f);
+        Assert.InRange(label.color.r, -0.05f, 0.05f);
+
+        button.startAnimation(2);
+        Frames(2.2f);
+        Assert.InRange(button.overlayImage.color.a, -0.05f, 0.05f);
         Frames(0.5f);
         Assert.InRange(button.overlayImage.color.a, -0.05f, 0.05f);
     }

@@ -41,6 +41,14 @@ public class JobTests
 
         play.Start();
         Assert.Equal(1234, PlayerController.Data.balance);
+
+        string save = Path.Combine(play.Folder, "save.gd");
+        byte[] bytes = File.ReadAllBytes(save);
+        File.WriteAllBytes(save, bytes.Take(bytes.Length / 2).ToArray());
+        play.Start().Do("wait 8");
+        Assert.Equal("SceneMenu", play.Scene);
+        Assert.Equal(Chips.DEFAULT_CHIPS, PlayerController.Data.balance);
+        Assert.True(PlayerController.Load());
     }
 
     [Fact]
@@ -168,7 +176,10 @@ public class JobTests
         play.ToGame(d => d.balance = 1000).Do("tap chips", "wait 0.5", "tap chip100", "wait 0.5", "tap red", "tap 17", "tap 1st12", "wait 0.5", "tap spin");
         Assert.True(play.WaitUntil(() => play.Shown("winningNumber"), 15));
         int number = int.Parse(play.Text("winningNumber"));
-        play.Do("wait 20");
+        Assert.True(play.WaitUntil(() => !play.Shown("winningNumber"), 5));
+        Assert.False(play.Object("partSystemWinningNumber").GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(play.WaitUntil(() => play.Shown("dialogWin") || play.Shown("dialogLose"), 5));
+        play.Do("wait 4.3", "touch", "wait 20");
 
         int won = Payout(Bets.ID_DOWN_BET_RED, 3, number) + Payout(17, 3, number) + Payout(Bets.ID_UP_BET_1ST_12, 3, number);
         Assert.Equal(1000 - 300 + won, PlayerController.Data.balance);
@@ -217,16 +228,21 @@ public class JobTests
     public void J12_LuckyWheelSpinsStopsOnATapAndPaysItsWin()
     {
         using var play = new Play();
-        play.ToGame().Do("tap luckyWheel", "wait 1", "tap luckySpin", "wait 0.7", "touch");
+        play.ToGame().Do("tap luckyWheel", "wait 1");
+        var lights = new System.Collections.Generic.HashSet<Sprite>();
+        for (int frame = 0; frame < 20; frame++) lights.Add(play.Do("wait 0.05").Object("light0").GetComponent<Image>().sprite);
+        Assert.Equal(2, lights.Count);
+        play.Do("tap luckySpin", "wait 0.7", "touch");
         Assert.True(play.WaitUntil(() => play.Shown("luckyWinValue"), 20));
         int win = int.Parse(play.Text("luckyWinValue"), NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
-        play.Do("wait 2", "touch");
+        play.Do("wait 2", "touch", "wait 0.7", "touch");
         Assert.True(play.WaitUntil(() => PlayerController.Data.balance == Chips.DEFAULT_CHIPS + win, 10));
         play.Do("wait 1");
         Assert.True(play.CanTap("chips"));
         play.Do("wait 7");
 
         Assert.False(play.Shown("luckyWheel"));
+        Assert.Equal(Chips.DEFAULT_CHIPS + win, PlayerController.Data.balance);
         Assert.Matches("^(8:00:00|7:59:5[0-9])$", play.Text("freeSpinTime"));
         Assert.Contains(NotificationManager.Scheduled.Values, n => n.StartsWith("0.08:00:00|") && n.EndsWith("Your free spin of the lucky wheel is ready!"));
         Assert.Empty(play.Errors);
@@ -236,8 +252,12 @@ public class JobTests
     public void J13_DailyRewardOpensAndTodaysItemPays()
     {
         using var play = new Play();
-        play.ToGame(d => d.dailyRewardLastDate = DateTime.MinValue.Ticks).Do("wait 1.5");
+        play.ToGame(d => d.dailyRewardLastDate = DateTime.MinValue.Ticks).Do("wait 1.5", "quit");
+        play.Start().Do("wait 8", "tap play", "wait 0.5");
+        if (play.CanTap("yes")) play.Do("tap yes", "wait 0.5");
+        play.Do("wait 1.5");
         Assert.True(play.Shown("dailyReward"));
+        Assert.Equal(0, PlayerController.Data.dailyRewardCounter);
         play.Do("tap day2", "wait 0.5");
         Assert.False(PlayerController.Data.dailyRewardClaimed);
         play.Do("tap day1", "wait 8");

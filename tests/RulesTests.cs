@@ -12,7 +12,7 @@ public class RulesTests
     [InlineData(106, 9)]
     [InlineData(128, 6)]
     [InlineData(139, 12)]
-    [InlineData(141, 7)]
+    [InlineData(141, 9)]
     [InlineData(144, 2)]
     [InlineData(148, 3)]
     [InlineData(153, 3)]

@@ -4,7 +4,7 @@
  * UnityEngine.U2D and UnityEngine.SceneManagement. There is no device and no renderer: sound,
  * particles, materials and images keep their state only. The camera is orthographic for the
  * viewport, screen and world conversions; Ping does a real ICMP echo; a sprite from an atlas is a
- * blank placeholder of that name; LoadScene swaps the scene at the end of the frame.
+ * new blank placeholder of that name at each ask; LoadScene swaps the scene at the end of the frame.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -108,14 +108,8 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        private readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
-
-        /// <summary>A blank placeholder sprite carrying the asked name.</summary>
-        public Sprite GetSprite(string name)
-        {
-            if (!sprites.TryGetValue(name, out var sprite)) sprites[name] = sprite = new Sprite { name = name };
-            return sprite;
-        }
+        /// <summary>A new blank placeholder sprite carrying the asked name: each call clones, as Unity's does.</summary>
+        public Sprite GetSprite(string name) => new Sprite { name = name };
     }
 }
 

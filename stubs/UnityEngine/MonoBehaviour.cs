@@ -2,7 +2,8 @@
  * Stand-in for Unity's MonoBehaviour and coroutines (UnityEngine.MonoBehaviour, Coroutine,
  * WaitForSeconds, WaitForEndOfFrame): a coroutine started by name or by IEnumerator runs to its
  * first yield at once; yield null waits a frame, WaitForSeconds waits scaled seconds and
- * WaitForEndOfFrame the end of the frame. StopCoroutine by name stops those started by that name.
+ * WaitForEndOfFrame the end of the frame. StopCoroutine by name stops those started by that name, by
+ * handle the one it names.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -57,6 +58,12 @@ namespace UnityEngine
             foreach (var c in coroutines)
                 if (c.methodName == methodName) c.finished = true;
             coroutines.RemoveAll(c => c.finished);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.finished = true;
+            coroutines.Remove(routine);
         }
 
         internal void StopAll()
