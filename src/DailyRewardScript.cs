@@ -252,12 +252,12 @@ public class DailyRewardScript : MonoBehaviour {
 			DateTime[] daysDateTime = new DateTime[PlayerController.Data.notificationsIdDailyReward.Length];
 			TimeSpan[] daysTimeSpan = new TimeSpan[PlayerController.Data.notificationsIdDailyReward.Length];
 
-			daysTick [0] = System.DateTime.Today.Ticks + 864000000000 + 648000000000;
+			daysTick [0] = System.DateTime.Today.Ticks + TimeSpan.TicksPerDay + 648000000000;
 			daysDateTime [0] = new DateTime (daysTick [0]);
 			daysTimeSpan [0] = daysDateTime [0] - System.DateTime.Now;
 
 			for (int i = 1; i < PlayerController.Data.notificationsIdDailyReward.Length; i++) {
-				daysTick [i] = daysTick [i-1] + 864000000000;
+				daysTick [i] = daysTick [i-1] + TimeSpan.TicksPerDay;
 				daysDateTime [i] = new DateTime (daysTick [i]);
 				daysTimeSpan [i] = daysDateTime [i] - System.DateTime.Now;
 			}

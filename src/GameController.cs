@@ -1574,7 +1574,7 @@ public class GameController : MonoBehaviour {
     public void SetGameStateGameOver() {
         if (!newChipsIndicator && newChipsIndicatorCounter <= 0f)
         {
-            long timeDelay = 10000000L * 60L * Notifications.NEW_CHIPS_DELAY_IN_MINUTES + TimeSpan.TicksPerSecond;
+            long timeDelay = TimeSpan.TicksPerMinute * Notifications.NEW_CHIPS_DELAY_IN_MINUTES + TimeSpan.TicksPerSecond;
 
             DateTime date = DateTime.Now;
             long newTime = date.Ticks + timeDelay;

@@ -108,7 +108,7 @@ public class LuckyWheelController : MonoBehaviour
             nextLuckyWheelCounter -= Time.deltaTime * 1000;
             if (nextLuckyWheelCounter <= 0) {
                 nextLuckyWheelCounter = NEXT_LUCKY_WHEEL_DELAY;
-                if (PlayerController.Data.lastLuckySpinDate <= System.DateTime.Now.Ticks - 36000000000 * Notifications.FREE_SPIN_DELAY_IN_HOURS) {
+                if (PlayerController.Data.lastLuckySpinDate <= System.DateTime.Now.Ticks - TimeSpan.TicksPerHour * Notifications.FREE_SPIN_DELAY_IN_HOURS) {
                     nextLuckyWheelWaiting = false;
                     OpenLuckyWheel ();
                 }

@@ -59,7 +59,7 @@ public class PlayerController : MonoBehaviour {
         {
             // In the intro scene the index is forced to -1, the value SetLanguage treats as unset,
             // so the device language is detected again and any stored choice is replaced.
-            Data.lang = -1;
+            Data.lang = (int)Language.NotSet;
         }
         SetLanguage();
         
@@ -298,7 +298,7 @@ public class PlayerController : MonoBehaviour {
     /// </summary>
     private void SetLanguage()
     {
-        if (Data.lang != -1)
+        if (Data.lang != (int)Language.NotSet)
         {
             if(Data.lang == (int)Language.English)
             {
