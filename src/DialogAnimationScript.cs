@@ -240,16 +240,16 @@ public class DialogAnimationScript : MonoBehaviour {
 
         // True for any of the three tap-closable dialogs while its root object is active;
         // deactivation in the close tweens' OnComplete is what ends the check.
-        bool isDialogWinningNumberOpen = false;
+        bool isDialogOpen = false;
         if(currentDialogType == DialogType.WinningNumber) {
-            if(dialogWinningNumber.activeInHierarchy) { isDialogWinningNumberOpen = true; }
+            if(dialogWinningNumber.activeInHierarchy) { isDialogOpen = true; }
         } else if(currentDialogType == DialogType.Win) {
-            if(dialogWin.activeInHierarchy) { isDialogWinningNumberOpen = true; }
+            if(dialogWin.activeInHierarchy) { isDialogOpen = true; }
         } else if(currentDialogType == DialogType.Lose) {
-            if(dialogLose.activeInHierarchy) { isDialogWinningNumberOpen = true; }
+            if(dialogLose.activeInHierarchy) { isDialogOpen = true; }
         }
 
-        if(isDialogWinningNumberOpen) {
+        if(isDialogOpen) {
             // Example: after CloseDialog sets 500, each frame at 60 fps removes about 16.7, so
             // taps are ignored for about 30 frames.
             if(closeDialogCounter > 0) {

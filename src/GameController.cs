@@ -797,11 +797,11 @@ public class GameController : MonoBehaviour {
             UpdateSelectedChip();
         }
 
-        bool v1 = true;
+        bool playEnabled = true;
         if (emptySpinDisabled && !PlayerController.Data.betsInLayout) {
-            v1 = false;
+            playEnabled = false;
         }
-        if (v1) {
+        if (playEnabled) {
             ActivateControl(Control.Play);
         }
         else {
@@ -1059,7 +1059,7 @@ public class GameController : MonoBehaviour {
     }
 
     void UpdateSelectedChip() {
-        int v1 = 0;
+        int affordableChipsCount = 0;
         int value = newBalanceValue - newBetValue;
 
         if (currentCanvasPosition == CanvasPosition.FrenchLayout) {
@@ -1068,17 +1068,17 @@ public class GameController : MonoBehaviour {
 
         for (int i = 0; i < Chips.TOTAL_CHIPS_VALUES; i++) {
             if (value >= Chips.CHIP_VALUE[i]) {
-                v1++;
+                affordableChipsCount++;
             } else {
                 break;
             }
         }
 
-        if (PlayerController.Data.selectedChipId > v1 - 1) {
-            PlayerController.Data.selectedChipId = v1 - 1;
+        if (PlayerController.Data.selectedChipId > affordableChipsCount - 1) {
+            PlayerController.Data.selectedChipId = affordableChipsCount - 1;
         }
         else if (PlayerController.Data.selectedChipId < 0) {
-            if (v1 > 0) {
+            if (affordableChipsCount > 0) {
                 PlayerController.Data.selectedChipId = 0;
             }
         }
@@ -1087,14 +1087,14 @@ public class GameController : MonoBehaviour {
     }
 
     void UpdateBtnChips(bool closeChipsTable) {
-        int v1 = PlayerController.Data.selectedChipId;
-        if (v1 < 0) {
+        int selectedChipId = PlayerController.Data.selectedChipId;
+        if (selectedChipId < 0) {
             DeactivateControl(Control.Chips);
             imageBtnIconChips.sprite = atlasChips.GetSprite("Grey-chip-10");
         }
         else {
             ActivateControl(Control.Chips);
-            switch (v1) {
+            switch (selectedChipId) {
                 case 0:
                     imageBtnIconChips.sprite = atlasChips.GetSprite("chip-10");
                     break;

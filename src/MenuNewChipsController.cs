@@ -118,9 +118,9 @@ public class MenuNewChipsController : MonoBehaviour  {
     **/
     private void SetTime()
     {
-        System.DateTime unixTimeStampNew = new System.DateTime(PlayerController.Data.newChipsTime);
-        System.DateTime unixTimeStampNow = System.DateTime.Now;
-        System.TimeSpan timeSpan = unixTimeStampNew - unixTimeStampNow;
+        System.DateTime newChipsDate = new System.DateTime(PlayerController.Data.newChipsTime);
+        System.DateTime now = System.DateTime.Now;
+        System.TimeSpan timeSpan = newChipsDate - now;
 
         int mins = timeSpan.Minutes;
         int secs = timeSpan.Seconds;

@@ -26,7 +26,7 @@ public class StatisticsScript : MonoBehaviour
 	private Text textLastSpinValue;
 	private Text textSessionValue;
 
-	private float closeChipsListCounter;
+	private float closeStatisticsCounter;
 
 	public GameObject soundDialog;
 
@@ -51,14 +51,14 @@ public class StatisticsScript : MonoBehaviour
 		if (GameController.paused)
 			return;
 
-		if (closeChipsListCounter > 0){
-			closeChipsListCounter -= Time.deltaTime*1000;
+		if (closeStatisticsCounter > 0){
+			closeStatisticsCounter -= Time.deltaTime*1000;
 		}
 		
 	}
 	
 	public void OpenStatistics(){
-		closeChipsListCounter = 50;
+		closeStatisticsCounter = 50;
 		
 		SetTexts();
 
@@ -135,7 +135,7 @@ public class StatisticsScript : MonoBehaviour
 
 
 	public void CloseStatistics(){
-		closeChipsListCounter = 500;
+		closeStatisticsCounter = 500;
 
 		if (objStatisticsDialog.activeInHierarchy == true){
 			PlaySoundDialog();
