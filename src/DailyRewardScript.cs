@@ -247,7 +247,6 @@ public class DailyRewardScript : MonoBehaviour {
 
 	private void SetDailyRewardNotifications () {
 		if (Notifications.NOTIF_ENABLED) {
-			long today = System.DateTime.Now.Ticks;
 			long[] daysTick = new long[PlayerController.Data.notificationsIdDailyReward.Length];
 			DateTime[] daysDateTime = new DateTime[PlayerController.Data.notificationsIdDailyReward.Length];
 			TimeSpan[] daysTimeSpan = new TimeSpan[PlayerController.Data.notificationsIdDailyReward.Length];

@@ -1576,10 +1576,7 @@ public class GameController : MonoBehaviour {
         {
             long timeDelay = TimeSpan.TicksPerMinute * Notifications.NEW_CHIPS_DELAY_IN_MINUTES + TimeSpan.TicksPerSecond;
 
-            DateTime date = DateTime.Now;
-            long newTime = date.Ticks + timeDelay;
-
-            PlayerController.Data.newChipsTime = newTime;
+            PlayerController.Data.newChipsTime = DateTime.Now.Ticks + timeDelay;
             PlayerController.Data.gameOverEnabled = false;
             PlayerController.Data.newChipsExpected = true;
             PlayerController.Data.savedGame = false;

@@ -110,14 +110,13 @@ public class LayoutScript : MonoBehaviour {
 			GameObject go = new GameObject();
 			currentChipsCount = PlayerController.Data.savedCurrentChipsCount;
 			for (int i=0; i<currentChipsCount; i++) {
-				int idFinal = i;
-				int positionId = PlayerController.Data.savedCurrentChipsPositionId[idFinal];
-				int chipId = PlayerController.Data.savedCurrentChipsId[idFinal];
-				int chipValueId = PlayerController.Data.savedCurrentChipsValueId[idFinal];
+				int positionId = PlayerController.Data.savedCurrentChipsPositionId[i];
+				int chipId = PlayerController.Data.savedCurrentChipsId[i];
+				int chipValueId = PlayerController.Data.savedCurrentChipsValueId[i];
 					
-				go.transform.localPosition = PlayerController.GetSavedCurrentChipPosition(idFinal);
-				go.transform.localScale = PlayerController.GetSavedCurrentChipScale(idFinal);
-				go.transform.localRotation = PlayerController.GetSavedCurrentChipRotation(idFinal);
+				go.transform.localPosition = PlayerController.GetSavedCurrentChipPosition(i);
+				go.transform.localScale = PlayerController.GetSavedCurrentChipScale(i);
+				go.transform.localRotation = PlayerController.GetSavedCurrentChipRotation(i);
 				CreateBetFromSave(go.transform, positionId, chipId, chipValueId);
 			}
 			Destroy(go);
@@ -986,8 +985,7 @@ public class LayoutScript : MonoBehaviour {
 		if (wonChipsCount > 0) {
 			for (int i=0; i<currentChipsCount; i++) {
 				if (wonChips [i]) {
-					int id = i;
-					script = createdChip[id].GetComponent<ChipItemScript>();
+					script = createdChip[i].GetComponent<ChipItemScript>();
 					int positionId = script.GetPositionId();
 					int chipValueId = script.GetChipValueId();
 					int value = Bets.GetWinValue (positionId, chipValueId);
@@ -1036,7 +1034,7 @@ public class LayoutScript : MonoBehaviour {
 
 			} else if (steps [currentStepsCount] == Bets.StepType.Double) {
 				int totalValue = 0;
-				int count = (int)currentChipsCount / 2;
+				int count = currentChipsCount / 2;
 				for (int i = 0; i < count; i++) {
 					if (currentChipsCount > 0) {
 						currentChipsCount--;
@@ -1173,14 +1171,13 @@ public class LayoutScript : MonoBehaviour {
 			GameObject go = new GameObject ();
 			currentChipsCount = PlayerController.Data.savedLastChipsCount;
 			for (int i = 0; i < currentChipsCount; i++) {
-				int idFinal = i;
-				int positionId = PlayerController.Data.savedLastChipsPositionId [idFinal];
-				int chipId = PlayerController.Data.savedLastChipsId [idFinal];
-				int chipValueId = PlayerController.Data.savedLastChipsValueId [idFinal];
+				int positionId = PlayerController.Data.savedLastChipsPositionId [i];
+				int chipId = PlayerController.Data.savedLastChipsId [i];
+				int chipValueId = PlayerController.Data.savedLastChipsValueId [i];
 
-				go.transform.localPosition = PlayerController.GetSavedLastChipPosition (idFinal);
-				go.transform.localScale = PlayerController.GetSavedLastChipScale (idFinal);
-				go.transform.localRotation = PlayerController.GetSavedLastChipRotation (idFinal);
+				go.transform.localPosition = PlayerController.GetSavedLastChipPosition (i);
+				go.transform.localScale = PlayerController.GetSavedLastChipScale (i);
+				go.transform.localRotation = PlayerController.GetSavedLastChipRotation (i);
 				CreateBetFromSave (go.transform, positionId, chipId, chipValueId);	
 				totalValue += Chips.CHIP_VALUE [chipValueId];
 			}

@@ -247,22 +247,22 @@ public class MenuController : MonoBehaviour {
         // Buttons (Back vs Yes&No)
         if (this.currentScreen == MenuScreen.MainMenu || this.currentScreen == MenuScreen.Instructions || this.currentScreen == MenuScreen.About)
         {
-            base.StopCoroutine("ShowBtnsYesAndNo");
+            StopCoroutine("ShowBtnsYesAndNo");
             btnBack.SetActive(true);
-            base.StartCoroutine("ShowBtnBack");
+            StartCoroutine("ShowBtnBack");
         }
         else if (this.currentScreen == MenuScreen.ResumeQuestion || this.currentScreen == MenuScreen.DeleteProgressQuestion || this.currentScreen == MenuScreen.ExitQuestion)
         {
-            base.StopCoroutine("ShowBtnBack");
+            StopCoroutine("ShowBtnBack");
             btnYes.SetActive(true);
             btnNo.SetActive(true);
-            base.StartCoroutine("ShowBtnsYesAndNo");
+            StartCoroutine("ShowBtnsYesAndNo");
         }
         else
         {
-            base.StopCoroutine("ShowBtnBack");
-            base.StopCoroutine("ShowBtnsYesAndNo");
-            base.StartCoroutine("ExitAnimation");
+            StopCoroutine("ShowBtnBack");
+            StopCoroutine("ShowBtnsYesAndNo");
+            StartCoroutine("ExitAnimation");
         }
 
     }

@@ -152,7 +152,7 @@ public class MenuNewChipsController : MonoBehaviour  {
 
                 this.active = false;
 
-                base.StartCoroutine("ShowButtonPlayParticles", false);
+                StartCoroutine("ShowButtonPlayParticles", false);
             }
             else
             {

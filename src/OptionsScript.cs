@@ -126,7 +126,7 @@ public class OptionsScript : MonoBehaviour {
 	}
 
 	public void SetTexts () {
-		versionText.text = SmartLocalization.LanguageManager.Instance.GetTextValue("version") + " " + Application.version.ToString();
+		versionText.text = SmartLocalization.LanguageManager.Instance.GetTextValue("version") + " " + Application.version;
 		instructionsText.text = SmartLocalization.LanguageManager.Instance.GetTextValue("instructions_text") + "\n\n\n" + SmartLocalization.LanguageManager.Instance.GetTextValue("controls_text");
 		Vector2 pivot = new Vector2(instructionsText.rectTransform.pivot.x, 0.5f);
 		instructionsText.rectTransform.pivot = pivot;

@@ -95,7 +95,7 @@ public class RouletteAnimationScript : MonoBehaviour
 				zRotationRouletteNumberAngle[i] -= 6.28f;
 			}
 		}
-		audioSourceBall = soundBall.GetComponent<AudioSource> () as AudioSource;
+		audioSourceBall = soundBall.GetComponent<AudioSource> ();
 	}
 
 
@@ -141,8 +141,8 @@ public class RouletteAnimationScript : MonoBehaviour
 						SetRouletteSpinState(RouletteSpinState.StateBeforeWinDialog);
 
 						//zvuk
-						if (PlayerController.Data.sounds && PlayerController.Data.sounds){
-							AudioSource audioSourceBallDrop = soundBallDrop.GetComponent<AudioSource> () as AudioSource;
+						if (PlayerController.Data.sounds){
+							AudioSource audioSourceBallDrop = soundBallDrop.GetComponent<AudioSource> ();
 							audioSourceBallDrop.Play();
 						}
 
@@ -287,11 +287,8 @@ public class RouletteAnimationScript : MonoBehaviour
 				for (int i = 0; i < zRotationRouletteNumberAngle.Length; i++){
 					if (pomBallAngle >= zRotationRouletteNumberAngle[i]-tolerance && pomBallAngle <= zRotationRouletteNumberAngle[i]+tolerance){
 						if (PlayerController.Data.tutorial){
-							int indexToCheck = i;
-							int checkedRouletteNumber = ROULETTE_NUMBERS[indexToCheck];
-
-							if (Bets.GetNumberColor(checkedRouletteNumber) == Bets.NumberColor.Red){
-								pomBallAngle = zRotationRouletteNumberAngle[indexToCheck];
+							if (Bets.GetNumberColor(ROULETTE_NUMBERS[i]) == Bets.NumberColor.Red){
+								pomBallAngle = zRotationRouletteNumberAngle[i];
 								enteredWinningIndex = i;
 								break;
 							}

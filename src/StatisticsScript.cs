@@ -176,8 +176,8 @@ public class StatisticsScript : MonoBehaviour
 		numberBg = new Image[objNumber.Length];
 		numberValue = new Text[objNumber.Length];
 		for (int i = 0; i < objNumber.Length; i++) {
-			numberBg[i] = objNumber[i].GetComponent<Image>() as Image;
-			numberValue[i] = objNumberValue[i].GetComponent<Text>() as Text;
+			numberBg[i] = objNumber[i].GetComponent<Image>();
+			numberValue[i] = objNumberValue[i].GetComponent<Text>();
 			objNumber[i].SetActive(false);
 		}
 

@@ -102,7 +102,7 @@ public class TutorialScript : MonoBehaviour {
 
             deactivateChipsInChipsList = true;
 
-            base.StartCoroutine("Tutorial");
+            StartCoroutine("Tutorial");
         }
     }
 
@@ -181,7 +181,7 @@ public class TutorialScript : MonoBehaviour {
                 chipInLayout.SetActive(false);
                 arrowPositionRed.SetActive(false);
 
-                base.StartCoroutine("Tutorial");
+                StartCoroutine("Tutorial");
             }
         }
         else if (PlayerController.Data.tutorialStep == 5)
@@ -215,7 +215,7 @@ public class TutorialScript : MonoBehaviour {
         {
             yield return new WaitForSeconds(1f);
             PlayerController.Data.tutorialStep = 1;
-            base.StartCoroutine("Tutorial");
+            StartCoroutine("Tutorial");
         }
         else if (PlayerController.Data.tutorialStep == 1)
         {
