@@ -120,10 +120,10 @@ public class LuckyWheelAnimationScript : MonoBehaviour
                                 zRotationCurrentSpeed--;
                             }
 
-                            Vector3 e = targetRotation.eulerAngles;
+                            Vector3 eulerAngles = targetRotation.eulerAngles;
                             for (int j = 0; j < zRotationNumberAngle.Length; j++)
                             {
-                                if (e.z >= (zRotationNumberAngle[j] - 1.0) && e.z <= (zRotationNumberAngle[j] + 1.0))
+                                if (eulerAngles.z >= (zRotationNumberAngle[j] - 1.0) && eulerAngles.z <= (zRotationNumberAngle[j] + 1.0))
                                 {
                                     if (LUCKY_WHEEL_NUMBER[j] == expectedNumber)
                                     {
@@ -146,10 +146,10 @@ public class LuckyWheelAnimationScript : MonoBehaviour
                         {
                             zRotationCurrentSpeed--;
 
-                            Vector3 e = targetRotation.eulerAngles;
+                            Vector3 eulerAngles = targetRotation.eulerAngles;
                             for (int k = 0; k < zRotationNumberAngle.Length; k++)
                             {
-                                if (e.z >= (zRotationNumberAngle[k] - 1.0) && e.z <= (zRotationNumberAngle[k] + 1.0))
+                                if (eulerAngles.z >= (zRotationNumberAngle[k] - 1.0) && eulerAngles.z <= (zRotationNumberAngle[k] + 1.0))
                                 {
                                     SetStateAfterSpin(k);
                                     zRotationCurrentSpeed = ROTATION_SPEED_MIN;

@@ -239,9 +239,9 @@ public class RouletteAnimationScript : MonoBehaviour
 		float screenRatio = width / height;
 		float maxViewRatioSize = 192f;
 		float rightDimension = maxViewRatioSize / screenRatio;
-		int c = (int)(rightDimension + 0.1f);
+		int roundedDimension = (int)(rightDimension + 0.1f);
 
-		return radius / (float)c;
+		return radius / (float)roundedDimension;
 	}
 
 	private float GetBallNewAngle(float angle){
