@@ -367,6 +367,7 @@ public static class Scenes
         Position(b, game, "tutorialRed", Bets.ID_DOWN_BET_RED, -1, b.Shared("positionRed", tutorial), s => { s.betType = Bets.BetType.OutsideBet; s.outsideBet = Bets.OutsideBet.BetRed; }, false);
 
         // What each overlay lets through, bottom to top
+        b.Overlay(gameController.shadow = b.Make("shadow", game), controlsUp, controlsDown);
         b.Overlay(shade, shade, chipsTable, statisticsDialog);
         b.Overlay(tutorialScript.shadow, tutorial, chipsTable);
         b.Overlay(daily, daily);

@@ -173,7 +173,7 @@ public class JobTests
     public void J09_SpinPaysTheBetsOnTheNumberTheBallFinds()
     {
         using var play = new Play();
-        play.ToGame(d => d.balance = 1000).Do("tap chips", "wait 0.5", "tap chip100", "wait 0.5", "tap red", "tap 17", "tap 1st12", "wait 0.5", "tap spin");
+        play.ToGame(d => d.balance = 1000).Do("tap chips", "wait 0.5", "tap chip100", "wait 0.5", "tap red", "tap 17", "tap 1st12", "wait 0.5", "tap spin", "wait 2", "tap 5");
         Assert.True(play.WaitUntil(() => play.Shown("winningNumber"), 15));
         int number = int.Parse(play.Text("winningNumber"));
         Assert.True(play.WaitUntil(() => !play.Shown("winningNumber"), 5));
