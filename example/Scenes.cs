@@ -381,7 +381,7 @@ public static class Scenes
         b.Script<GlowScript>(b.Make("glow", decorations));
         b.Script<SimpleAnimationScript>(b.Make("sparkle", decorations));
 
-        b.Wire(game, "shadow");
+        b.Wire(game);
         b.WireAll();
     }
 
